@@ -64,6 +64,30 @@ namespace Drarinia.Core.Model
 		Ug = 70,
 		[Description("藏语")]
 		Bo = 80,
+		谷歌专用 = 90,
+		General = 100,
+		Medical = 110,
+		Finance = 120,
+		Pharmaceuticals = 130,
+		Legal = 140,
+		盈康Ug = 150,
+		BI = 160,
+		H0 = 170,
+		VOC = 180,
+		LandAndEms = 190,
+		UG = 200,
+		BO = 210,
+		IN = 220,
+		Pay = 230,
+		BuildingInfra = 240,
+		JapaneseMedical = 250,
+		KoreanMedical = 260,
+		ITComputer = 270,
+		Chemical = 280,
+		Sports = 290,
+		Economic = 300,
+		Philosophy = 310,
+		Law = 320,
 	}
 	/// <summary>
 	/// 转换方式
@@ -168,6 +192,82 @@ namespace Drarinia.Core.Model
 		/// <summary>
 		/// Html网页文件
 		/// </summary>
-		Html = 70
+		Html = 70,
+		Word = Docx,
+		Excel = Xlsx,
+		PowerPoint = Pptx,
+		PPT = Pptx,
+		Ppt = Pptx,
+		OpenDocument = Odt
+	}
+
+	/// <summary>
+	/// 语言类型: the member names are the language codes that flags and tags carry.
+	/// </summary>
+	[Serializable]
+	public enum LanguageType
+	{
+		undefine = 0,
+		zs,
+		en,
+		ko,
+		ug,
+		bo,
+		mn,
+		ii,
+		EN,
+		inter_EN
+	}
+
+	/// <summary>
+	/// 翻译引擎类型, the engine family of TranslateCacheEngineType.
+	/// </summary>
+	[Serializable]
+	public enum TranslateEngineType
+	{
+		Undefined = 0,
+		Cyvatec = 20,
+		Sogou = 30,
+		Google = 40,
+		FanYiJun = 50,
+		NewTranx = 60,
+		Mt = 120,
+		Atman = 130,
+		Niu = 140,
+		Baidu = 150,
+		YouDao = 160,
+		Bing = 170,
+		Papago = 180
+	}
+
+	/// <summary>
+	/// PDF或图片翻译后的目标文件类型
+	/// </summary>
+	public enum TgtFileTypeForPdfOrImage
+	{
+		None = 0,
+		Word,
+		Ppt,
+		Excel
+	}
+
+	public enum TranslateTemplateType
+	{
+		ImageType,
+		PdfType
+	}
+
+	[Flags]
+	public enum PdfFixSettings
+	{
+		None = 0
+	}
+
+	public enum DongleType
+	{
+	}
+
+	public enum ConsumptionType
+	{
 	}
 }
