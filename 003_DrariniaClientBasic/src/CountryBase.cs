@@ -18,6 +18,26 @@ namespace Drarinia.Client.Basic
         /// <summary>
         /// 韩国
         /// </summary>
-        SouthKorea
+        SouthKorea,
+        /// <summary>
+        /// 默认地区, the same as China
+        /// </summary>
+        Normal = China,
+        CN = China,
+        KR = SouthKorea,
+        Korea = SouthKorea,
+        Korean = SouthKorea,
+        /// <summary>
+        /// 海外
+        /// </summary>
+        Overseas,
+        /// <summary>
+        /// 新加坡
+        /// </summary>
+        SG,
+        /// <summary>
+        /// 挪威
+        /// </summary>
+        Norway
     }
 }

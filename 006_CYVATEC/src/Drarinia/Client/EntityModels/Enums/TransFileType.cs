@@ -41,6 +41,10 @@ namespace Drarinia.Client.EntityModels.Enums
         /// <summary>
         /// odt
         /// </summary>
-        Odt
+        Odt,
+        PlainText = Txt,
+        PDF = Pdf,
+        PowerPoint = Ppt,
+        OpenOffice = Odt
     }
 }

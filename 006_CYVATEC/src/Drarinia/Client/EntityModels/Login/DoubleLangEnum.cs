@@ -18,5 +18,11 @@ namespace Drarinia.Client.EntityModels.Login
         /// 段后
         /// </summary>
         AfterParagraph = 2,
+        Close = CloseDoubleLang,
+        无 = CloseDoubleLang,
+        Before = BeforeParagraph,
+        BeforeSource = BeforeParagraph,
+        前行 = BeforeParagraph,
+        After = AfterParagraph,
     }
 }

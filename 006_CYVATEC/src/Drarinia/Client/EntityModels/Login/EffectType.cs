@@ -20,6 +20,10 @@ namespace Drarinia.Client.EntityModels.Login
         /// <summary>
         /// 关闭
         /// </summary>
-        Close
+        Close,
+        /// <summary>
+        /// 动画开启, the advanced effect
+        /// </summary>
+        Swing = High
     }
 }
