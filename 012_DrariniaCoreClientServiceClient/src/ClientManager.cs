@@ -9,7 +9,6 @@ using Lib.Base;
 using Lib.Log;
 using Lib.Transfer;
 using Lib.Wcf.Client;
-using Lib.Wcf.Service;
 
 namespace Drarinia.Core.ClientService.Client
 {
@@ -21,6 +20,7 @@ namespace Drarinia.Core.ClientService.Client
     {
         private static readonly LogWrapper Log = new LogWrapper("ClientProxy");
         private static string _token;
+        private static string _loginUserName;
         private static string _ip;
         private static int _port;
         private static string _tempFolder;
@@ -165,8 +165,36 @@ namespace Drarinia.Core.ClientService.Client
                 };
             }
 
-            return await Proxy.LoginAsync(userName, password, app, type, encryptionData, machineCode,
+            var result = await Proxy.LoginAsync(userName, password, app, type, encryptionData, machineCode,
                 twoLetterISOLanguageName);
+            _loginUserName = userName;
+            return result;
+        }
+
+        /// <summary>
+        /// Whether this user is the one signed in on the current connection.
+        /// </summary>
+        public static Task<bool> IsLogin(string userName, string password)
+        {
+            return Task.FromResult(_isConnected && _loginUserName == userName);
+        }
+
+        /// <summary>
+        /// The service offers no version query (the updater asks the update server), so the
+        /// answer is always "no newer version": code 0 with no version and no download.
+        /// </summary>
+        public static Task<(long, string, string)> GetServerVersion(LanguageType languageType, string userName,
+            string password, DomainType domainType, object user)
+        {
+            return Task.FromResult((0L, string.Empty, string.Empty));
+        }
+
+        /// <summary>
+        /// The service keeps no versions of a module's files, so there is no next version.
+        /// </summary>
+        public static Task<string> GetNextVersion(string module, string sourceFileName, string userName, string password)
+        {
+            return Task.FromResult<string>(null);
         }
 
         /// <summary>
