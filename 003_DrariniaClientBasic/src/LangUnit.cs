@@ -41,6 +41,7 @@ namespace Drarinia.Client.Basic
         public string StringCode_CheckPasswordRule => Get();
         public string StringCode_Computer => Get();
         public string StringCode_DeskTop => Get();
+        public string StringCode_EnsurePasswordIsDifferent => Get();
         public string StringCode_OldAndNewPasswordIsSame => Get();
 
         public string StringError_AccountLoginedOnOtherPlace => Get();

@@ -1,4 +1,7 @@
+using System;
+using System.Diagnostics;
 using System.IO;
+using System.Threading.Tasks;
 
 namespace Drarinia.Client.Common.Base
 {
@@ -36,6 +39,36 @@ namespace Drarinia.Client.Common.Base
                     }
                 }
             }
+        }
+
+        /// <summary>
+        /// Deletes the folder if it exists. A failure goes to log, and is thrown when
+        /// throwOnError.
+        /// </summary>
+        public static Task DeleteDirectoryAsync(string path, bool recursive, Action<string, Exception> log, bool throwOnError)
+        {
+            return Task.Run(() =>
+            {
+                try
+                {
+                    if (Directory.Exists(path))
+                        Directory.Delete(path, recursive);
+                }
+                catch (Exception e)
+                {
+                    log?.Invoke(e.Message, e);
+                    if (throwOnError)
+                        throw;
+                }
+            });
+        }
+
+        /// <summary>
+        /// The file version of a program file.
+        /// </summary>
+        public static string GetVersion(string filePath)
+        {
+            return FileVersionInfo.GetVersionInfo(filePath).FileVersion;
         }
 
         /// <summary>

@@ -688,6 +688,22 @@ namespace Drarinia.Client.Common.Base
 			}
 		}
 
+		/// <summary>
+		/// Every record of the table, in key order.
+		/// </summary>
+		public static IEnumerable<TRecord> FindAllRecord<TKey, TRecord>(string tableName)
+		{
+			return FindAll<TKey, TRecord>(tableName).Select(T => T.Value).ToList();
+		}
+
+		/// <summary>
+		/// Stores the record in a table of its own, named by the key it is stored under.
+		/// </summary>
+		public static bool SaveRecord<TRecord>(string key, TRecord record)
+		{
+			return SetRow(key, key, record);
+		}
+
 		public static TRecord FindRecord<TKey, TRecord>(string tableName, Func<TKey, TRecord, bool> predicate = null)
 		{
 			lock (objlock)
