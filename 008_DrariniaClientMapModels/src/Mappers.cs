@@ -147,6 +147,24 @@ namespace Drarinia.Client.MapModels
 
     public static class ExtendStyleToColorMapper
     {
+        public static StyleToColorVModel MapEntityToVModel(this StyleToColor entity)
+        {
+            return new StyleToColorVModel
+            {
+                StyleName = entity.StyleName,
+                IsChecked = entity.IsChecked,
+                ColorNames = entity.ColorNames?.Select(color => new PaletteModelVModel
+                {
+                    IsCustom = color.IsCustom,
+                    IsChecked = color.IsChecked,
+                    Path = color.Path,
+                    Name = color.Name,
+                    CurrentName = color.CurrentName,
+                    CoreColor = color.CoreColor
+                }).ToList()
+            };
+        }
+
         public static StyleToColor MapVmodelToEntity(this StyleToColorVModel model)
         {
             return new StyleToColor

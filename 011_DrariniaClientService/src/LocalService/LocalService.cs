@@ -1,13 +1,10 @@
-using Dictionary;
 using Drarinia.Client.Common;
 using Drarinia.Client.Common.Base;
 using Drarinia.Client.Common.Extessions;
-using Drarinia.Client.Common.FileAssociation;
 using Drarinia.Client.Common.ViewModel;
 using Drarinia.Client.EntityModels.Login;
 using Drarinia.Client.EntityModels.Memory;
 using Drarinia.Client.EntityModels.Menu;
-using Drarinia.Client.EntityModels.Translate;
 using Drarinia.Client.Interface;
 using Drarinia.Client.MapModels;
 using Drarinia.Client.Service.StaticService;
@@ -134,7 +131,7 @@ namespace Drarinia.Client.Service.LocalService
             // The row is keyed by UserName, so saving the same user again replaces the earlier
             // record. The static cache is updated whatever SetRow returns.
             var some = STSHelper.SetRow("UserInfo", info.UserName, info);
-            StaticService.StaticService.SetUserInfo(info);
+            StaticService.CacheService.SetUserInfo(info);
             return some;
         }
 
@@ -143,7 +140,7 @@ namespace Drarinia.Client.Service.LocalService
             // Keyed by UserName like the account. The static copy is refreshed after the write,
             // whatever its result.
             var some = STSHelper.SetRow("UserConfig", obj.UserName, obj);
-            StaticService.StaticService.SetUserConfig(obj);
+            StaticService.CacheService.SetUserConfig(obj);
             return some;
         }
 
@@ -176,7 +173,7 @@ namespace Drarinia.Client.Service.LocalService
 
         public List<FlagInfo> GetDefaultFlags(string filter = "")
         {
-            var allFlags = StaticService.StaticService.Current.AllLanguages;
+            var allFlags = StaticService.CacheService.Current.AllLanguages;
             // The fixed list below is used only while AllLanguages has not been loaded.
             if (allFlags == null)
             {
@@ -237,7 +234,7 @@ namespace Drarinia.Client.Service.LocalService
         public List<MenuInfo> GetMenuInfo(string AppType)
         {
             var main = new List<MenuInfo>();
-            StaticService.StaticService.Current.CurrentMenus = new List<MenuInfoVModel>();
+            StaticService.CacheService.Current.Menus = new List<MenuInfoVModel>();
             // CurrentMenus is reset before either builder runs. GetMainMenuPersonal and
             // GetMainMenuCom then replace it with the top-level items, and the submenu setters
             // append to it. Calling the setters before the builder would lose their entries.
@@ -278,7 +275,7 @@ namespace Drarinia.Client.Service.LocalService
             main.FirstOrDefault(T => T.Tag.ToString() == "set").Items = new List<MenuInfo> { memory, changePw };
             // Only the children are appended. The top-level entries were already put into
             // CurrentMenus by GetMainMenuCom.
-            StaticService.StaticService.Current.CurrentMenus.AddRange(main.FirstOrDefault(T => T.Tag.ToString() == "set").Items.Select(T => MenuInfoMapper.MapEntityToVModel(T)).ToList());
+            StaticService.CacheService.Current.Menus.AddRange(main.FirstOrDefault(T => T.Tag.ToString() == "set").Items.Select(T => MenuInfoMapper.MapEntityToVModel(T)).ToList());
 
         }
 
@@ -302,18 +299,18 @@ namespace Drarinia.Client.Service.LocalService
                 items.Tag = ((DoubleLangEnum)Enum.Parse(typeof(DoubleLangEnum), doublelangs.IndexOf(item).ToString())).ToString();
                 // Only the item whose enum value equals the current config's DoubleLangEnum is
                 // checked. This needs CurrentConfig to be set before the menu is built.
-                items.IsChecked = (DoubleLangEnum)Enum.Parse(typeof(DoubleLangEnum), doublelangs.IndexOf(item).ToString()) == StaticService.StaticService.Current.CurrentConfig.DoubleLangEnum;
+                items.IsChecked = (DoubleLangEnum)Enum.Parse(typeof(DoubleLangEnum), doublelangs.IndexOf(item).ToString()) == StaticService.CacheService.Current.CurrentConfig.DoubleLangEnum;
                 return items;
             });
             (main.FirstOrDefault(T => T.Tag.ToString() == "doubleLang")).Items = groupItems.ToList();
-            StaticService.StaticService.Current.CurrentMenus.AddRange((groupItems.Select(t => MenuInfoMapper.MapEntityToVModel(t)).ToList()));
+            StaticService.CacheService.Current.Menus.AddRange((groupItems.Select(t => MenuInfoMapper.MapEntityToVModel(t)).ToList()));
         }
 
         private static void SetFalgMenu(List<MenuInfo> main)
         {
             // A null CurrentLangs is treated as no languages, so the source and target menus get
             // empty child lists instead of failing.
-            var langs = StaticService.StaticService.Current.CurrentLangs;
+            var langs = StaticService.CacheService.Current.CurrentLangs;
             if (langs == null)
             {
                 langs = new List<LanguageModelVModel>();
@@ -326,8 +323,8 @@ namespace Drarinia.Client.Service.LocalService
             (main.FirstOrDefault(T => T.Tag.ToString() == "targetLang")).Items = targetItems;
             // Both child lists are added after the top-level entries, so CurrentMenus holds every
             // level in one flat list.
-            StaticService.StaticService.Current.CurrentMenus.AddRange(sourceItems.Select(t => MenuInfoMapper.MapEntityToVModel(t)).ToList());
-            StaticService.StaticService.Current.CurrentMenus.AddRange(targetItems.Select(t => MenuInfoMapper.MapEntityToVModel(t)).ToList());
+            StaticService.CacheService.Current.Menus.AddRange(sourceItems.Select(t => MenuInfoMapper.MapEntityToVModel(t)).ToList());
+            StaticService.CacheService.Current.Menus.AddRange(targetItems.Select(t => MenuInfoMapper.MapEntityToVModel(t)).ToList());
         }
 
         /// <summary>
@@ -337,13 +334,13 @@ namespace Drarinia.Client.Service.LocalService
         /// <param name="targetAction"></param>
         public void UpdateFlagMenus(Action<object> sourceAction, Action<object> targetAction)
         {
-            var menulist = StaticService.StaticService.Current.CurrentMenus;
+            var menulist = StaticService.CacheService.Current.Menus;
 
             // CurrentLangs must hold at least one entry with IsSource and one with IsTarget. Only
             // the first of each is used.
-            var scode = StaticService.StaticService.Current.CurrentLangs.FirstOrDefault(t => t.IsSource).Code;
-            var tcode = StaticService.StaticService.Current.CurrentLangs.FirstOrDefault(t => t.IsTarget).Code;
-            var sitems = StaticService.StaticService.Current.CurrentLangs.Select(item => new MenuInfo
+            var scode = StaticService.CacheService.Current.CurrentLangs.FirstOrDefault(t => t.IsSource).Code;
+            var tcode = StaticService.CacheService.Current.CurrentLangs.FirstOrDefault(t => t.IsTarget).Code;
+            var sitems = StaticService.CacheService.Current.CurrentLangs.Select(item => new MenuInfo
             {
                 Header = item.Name,
                 ImgUrl = @"/Drarinia.Client.Common;component/Images/Old/" + item.Code + ".png",
@@ -354,7 +351,7 @@ namespace Drarinia.Client.Service.LocalService
             // Every item is cleared first so that only the current source code ends up checked,
             // whatever IsChecked was copied from CurrentLangs.
             sitems.ForEach(T => T.IsChecked = false);
-            var titems = StaticService.StaticService.Current.CurrentLangs.Select(item => new MenuInfo
+            var titems = StaticService.CacheService.Current.CurrentLangs.Select(item => new MenuInfo
             {
                 Header = item.Name,
                 ImgUrl = @"/Drarinia.Client.Common;component/Images/Old/" + item.Code + ".png",
@@ -387,11 +384,11 @@ namespace Drarinia.Client.Service.LocalService
         public List<MenuInfo> GetFlagMenuInfo(bool istraget = false)
         {
             var rs = new List<MenuInfo>();
-            StaticService.StaticService.Current.CurrentMenus = new List<MenuInfoVModel>();
+            StaticService.CacheService.Current.Menus = new List<MenuInfoVModel>();
             // GetFlagInfos returns null when the user has no saved flags. This method therefore
             // needs the user's flags to have been saved first, and also needs CurrentUser to be
             // set.
-            var langs = GetFlagInfos(StaticService.StaticService.Current.CurrentUser.UserName);//取得用户设置的组合语言
+            var langs = GetFlagInfos(StaticService.CacheService.Current.User.UserName);//取得用户设置的组合语言
             // By default the top item shows the source language. istraget switches it to the
             // target language. At least one flag must carry the chosen role.
             var focuslang = langs.FirstOrDefault(T => T.IsSourceLang);
@@ -531,7 +528,7 @@ namespace Drarinia.Client.Service.LocalService
             };
             // CurrentMenus is replaced with the top-level items here. The submenu setters then
             // append their children.
-            StaticService.StaticService.Current.CurrentMenus = results.Select(t => MenuInfoMapper.MapEntityToVModel(t)).ToList();
+            StaticService.CacheService.Current.Menus = results.Select(t => MenuInfoMapper.MapEntityToVModel(t)).ToList();
             return results;
         }
 
@@ -586,17 +583,17 @@ namespace Drarinia.Client.Service.LocalService
                 help,
                 exit
             };
-            StaticService.StaticService.Current.CurrentMenus = results.Select(t => MenuInfoMapper.MapEntityToVModel(t)).ToList();
+            StaticService.CacheService.Current.Menus = results.Select(t => MenuInfoMapper.MapEntityToVModel(t)).ToList();
             return results;
         }
 
         public List<FlagInfo> GetAllFlagInfo()
         {
             //获取所有语言
-            var langs = StaticService.StaticService.Current.AllLanguages;
+            var langs = StaticService.CacheService.Current.AllLanguages;
 
             //当前用户现在有的语言
-            var info = StaticService.StaticService.Current.CurrentFlags;
+            var info = StaticService.CacheService.Current.Flags;
 
             // When the user has no current flags, one placeholder entry stands in, so only that
             // code is marked selected below.

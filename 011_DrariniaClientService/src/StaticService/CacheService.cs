@@ -40,6 +40,13 @@ namespace Drarinia.Client.Service.StaticService
             CacheService.Current.User = Drarinia.Client.Service.StaticService.UserInfoMapper.MapEntityToVModel(user);
         }
         /// <summary>
+        /// 设置用户配置
+        /// </summary>
+        public static void SetUserConfig(UserConfig config)
+        {
+            Current.CurrentConfig = config;
+        }
+        /// <summary>
         /// 设置TARGETTAG
         /// </summary>
         /// <param name="currentFlags"></param>
@@ -296,5 +303,30 @@ namespace Drarinia.Client.Service.StaticService
         public TgtFileTypeForPdfOrImage TranslateSelectFileType { get; set; }
         
         public bool hasUpdateError { get; set; }
+
+        /// <summary>
+        /// 正在翻译的文件名
+        /// </summary>
+        public string TransFileName { get; set; }
+
+        /// <summary>
+        /// 所有语言
+        /// </summary>
+        public List<LanguageModelVModel> AllLanguages { get; set; }
+
+        /// <summary>
+        /// 当前用户的语言
+        /// </summary>
+        public List<LanguageModelVModel> CurrentLangs { get; set; }
+
+        /// <summary>
+        /// 当前用户的设置
+        /// </summary>
+        public UserConfig CurrentConfig { get; set; }
+
+        /// <summary>
+        /// 当前会话
+        /// </summary>
+        public PassportSessionID_LoginID Passport { get; set; }
     }
 }

@@ -31,5 +31,33 @@ namespace Drarinia.Client.Service.StaticService
         /// 登录成功后的加载
         /// </summary>
         LoginSuccessed = 0x2,
+
+        /// <summary>
+        /// 等待登录, the view before login
+        /// </summary>
+        WaitingForLogin = BeforeLogin,
+
+        /// <summary>
+        /// 已登录, working online: the view after login
+        /// </summary>
+        Login = LoginSuccessed,
+        OnLine = LoginSuccessed,
+        工作在线 = LoginSuccessed,
+
+        /// <summary>
+        /// 首次登录
+        /// </summary>
+        FirstLogin = 0x3,
+
+        /// <summary>
+        /// 记忆库视图
+        /// </summary>
+        Memory = 0x4,
+
+        /// <summary>
+        /// 第一、第二视图 of the floating window
+        /// </summary>
+        First = 0x5,
+        Second = 0x6,
     }
 }

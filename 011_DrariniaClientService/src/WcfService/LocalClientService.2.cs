@@ -13,7 +13,6 @@ using System.Collections.ObjectModel;
 using Drarinia.Client.Common.Base;
 using Drarinia.Core.ClientService.Model;
 using Drarinia.Client.EntityModels.Login;
-using Drarinia.Client.Common.Dependency;
 using System.Linq;
 using Drarinia.Client.Common.Extessions;
 

@@ -10,7 +10,6 @@ using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 using Drarinia.Client.Common.Base;
-using Drarinia.Core.ClientService.Model.User.AllPlatte;
 using Drarinia.Client.Basic;
 
 namespace Drarinia.Client.Service.WcfService

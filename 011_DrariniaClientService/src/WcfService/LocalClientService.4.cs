@@ -1,13 +1,10 @@
 using Drarinia.Client.Basic;
 using Drarinia.Client.Common.Base;
-using Drarinia.Client.Common.DataContractBase;
 using Drarinia.Client.Common.ViewModel;
 using Drarinia.Client.EntityModels.Login;
 using Drarinia.Client.EntityModels.Menu;
 using Drarinia.Client.MapModels;
-using Drarinia.Client.Service.DRARINIAService;
 using Drarinia.Client.Service.StaticService;
-using Drarinia.Client.Services;
 using Drarinia.Core.ClientService.Client;
 using Drarinia.Core.ClientService.Model;
 using System;
@@ -215,7 +212,7 @@ namespace Drarinia.Client.Service.WcfService
                         // one, null is returned.
                         if (ext.DVersionToThemes.Count == 0)
                         {
-                            var temp = this.GetNewPaletteList(StaticService.CacheService.Current.DomainType, ext);
+                            var temp = GetNewPaletteList(StaticService.CacheService.Current.DomainType, ext);
                             var result = this.UpdateAppointUserDomainThemes(userName, ext).Result;
                             if (result)
                             {

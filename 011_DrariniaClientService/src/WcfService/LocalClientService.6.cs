@@ -1,18 +1,16 @@
 using Drarinia.Client.Basic;
 using Drarinia.Client.Common.Base;
 using Drarinia.Client.Common.Helper;
-using Drarinia.Client.Common.Logger;
+using Lib.Log;
 using Drarinia.Client.Common.Service;
-using Drarinia.Client.Common.Service.DatabaseService;
 using Drarinia.Client.Common.ViewModel;
+using Drarinia.Core.ClientService.Client;
 using Drarinia.Client.EntityModels;
 using Drarinia.Client.EntityModels.Login;
 using Drarinia.Client.EntityModels.Menu;
 using Drarinia.Client.MapModels;
 using Drarinia.Client.Service.StaticService;
 using Drarinia.Client.Service.WcfService;
-using Drarinia.Client.ViewModel.Menu;
-using Drarinia.Client.ViewModel.Menu.MemoryLib;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -76,6 +74,9 @@ namespace Drarinia.Client.Service.WcfService
             string serverName = Properties.Settings.Default.ServerAddress;
             return string.Format(LanguageManager.TransLang(Core.Model.LanguageType.EN, Core.Model.LanguageType.inter_EN)("Connect to {0}"), serverName);
         }
+#if ESON_FILE_TYPES
+        // The ESON variant of the file-type list, over a SQLite table that nothing creates; the list
+        // of LocalClientService.5.cs is built in its place.
         /// <summary>
         /// 设置文件类型
         /// </summary>
@@ -112,6 +113,7 @@ namespace Drarinia.Client.Service.WcfService
             }
             return ret;
         }
+#endif
         /// <summary>
         /// 更新CTC
         /// </summary>

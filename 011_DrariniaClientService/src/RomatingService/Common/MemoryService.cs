@@ -22,7 +22,7 @@ namespace Drarinia.Client.Service.RomatingService.Common
         public TbMemory GetDefaultMemoryOld(int memoryType)
         {
             JObject obj = new JObject();
-            obj.Add("Account", StaticService.StaticService.Current.Passport.Account);
+            obj.Add("Account", StaticService.CacheService.Current.Passport.Account);
             obj.Add("IsDefault", memoryType);
             JObject jobj = obj;
             MMemory memory = JsonConvert.DeserializeObject<MMemory>(string.Empty);
@@ -33,7 +33,7 @@ namespace Drarinia.Client.Service.RomatingService.Common
             else
             {
                 SpellMemorySearch memorySearch = new SpellMemorySearch();
-                memorySearch.UserName = StaticService.StaticService.Current.Passport.Account;
+                memorySearch.UserName = StaticService.CacheService.Current.Passport.Account;
                 memorySearch.SrcLang = 0;
                 memorySearch.TgtLangs = 0;
                 memorySearch.ItemCount = 8;
@@ -71,7 +71,7 @@ namespace Drarinia.Client.Service.RomatingService.Common
             pageCount = 0;
             var requestdta = new
             {
-                UserName = StaticService.StaticService.Current.Passport.Account,
+                UserName = StaticService.CacheService.Current.Passport.Account,
                 SearchName = memorySearch.Mename,
                 Domain = string.IsNullOrEmpty(memorySearch.Domainsecond) ? memorySearch.Domainfirst : memorySearch.Domainsecond,
                 Domainsecond = memorySearch.Domainsecond,
@@ -82,7 +82,7 @@ namespace Drarinia.Client.Service.RomatingService.Common
                 ItemCount = memorySearch.ItemCount,
                 EndTime = memorySearch.EndTime,
                 StartTime = memorySearch.StartTime,
-                Companykey = StaticService.StaticService.Current.Passport.Companykey,
+                Companykey = StaticService.CacheService.Current.Passport.Companykey,
                 Orderby = sort.Count > 0 ? sort[0] : null,
             };
 
@@ -90,7 +90,7 @@ namespace Drarinia.Client.Service.RomatingService.Common
                             .ServiceOperaterPostReturnDataOne<List_TB_Memory>(url + "Memory/GetMemorysByPage", requestdta, false);
             // A null ServiceCode counts as success, the same as 0. On failure or an empty page,
             // result has no list and pageCount stays 0.
-            if (memory != null && (memory.ServiceCode == null || memory.ServiceCode == 0) && memory.MemoryLangList != null && memory.MemoryLangList.Count > 0)
+            if (memory != null && (memory.ServiceCode == null || Convert.ToInt64(memory.ServiceCode) == 0) && memory.MemoryLangList != null && memory.MemoryLangList.Count > 0)
             {
                 foreach (var item in memory.MemoryLangList)
                 {
@@ -192,7 +192,7 @@ namespace Drarinia.Client.Service.RomatingService.Common
             try
             {
                 ListDomain listDomain = JsonConvert.DeserializeObject<ListDomain>(string.Empty);
-                if (listDomain != null && (listDomain.ServiceCode == 0 || listDomain.ServiceCode == null))
+                if (listDomain != null && (Convert.ToInt64(listDomain.ServiceCode) == 0 || listDomain.ServiceCode == null))
                 {
                     _domainList = listDomain.DomainList;
                     // The full list, with all levels, is kept in _domainList, because GetDomain2
