@@ -198,6 +198,7 @@ namespace Drarinia.Client.Basic
         public string StringWindow_FirstMemoryLib => Get();
         public string StringWindow_ModifyPassword => Get();
         public string StringWindow_SetLang => Get();
+        public string StringWindow_SelectPdf => Get();
         public string StringWindow_Settings => Get();
     }
 }

@@ -5,8 +5,8 @@ using System.Reflection;
 namespace System.Linq
 {
     /// <summary>
-    /// Detached deep copies of data objects, made by a JSON round trip. Actions and commands are
-    /// behaviour, not data, and are not copied.
+    /// Detached deep copies of data objects, made by a JSON round trip of the properties that can
+    /// be set. Actions and commands are behaviour, not data, and are not copied.
     /// </summary>
     public static class CloneExtessions
     {
@@ -31,7 +31,7 @@ namespace System.Linq
             protected override JsonProperty CreateProperty(MemberInfo member, MemberSerialization memberSerialization)
             {
                 var property = base.CreateProperty(member, memberSerialization);
-                if (typeof(Delegate).IsAssignableFrom(property.PropertyType) || typeof(Windows.Input.ICommand).IsAssignableFrom(property.PropertyType))
+                if (!property.Writable || typeof(Delegate).IsAssignableFrom(property.PropertyType) || typeof(Windows.Input.ICommand).IsAssignableFrom(property.PropertyType))
                     property.Ignored = true;
                 return property;
             }
