@@ -9,9 +9,7 @@ namespace Drarinia.Client.Modules.Components.ViewModels
     using Drarinia.Core.ClientService.Client;
     using Drarinia.Core.ClientService.Model;
     using Prism.Interactivity.InteractionRequest;
-    using Drarinia.Client.Common.MEF;
-    using Drarinia.Client.Basic.Events.ApplicationEvents;
-    using Prism.Events;
+            using Prism.Events;
     using Drarinia.Client.EntityModels;
     using Drarinia.Client.Service;
     using Drarinia.Core.Model;

@@ -1,6 +1,5 @@
 using System;
 using Drarinia.Client.Common;
-using Drarinia.Client.Common.MEF;
 using Drarinia.Client.Common.ViewModel;
 using Drarinia.Client.MapModels;
 using Drarinia.Client.Service.WcfService;
@@ -9,12 +8,10 @@ using Drarinia.Client.Basic;
 using Drarinia.Client.Common.Base;
 using Drarinia.Client.Service.LocalService;
 using Drarinia.Client.EntityModels;
-using Drarinia.Client.EntityModels.Common;
 using Drarinia.Client.Controls.Controls;
 using Drarinia.Client.Service;
 using Drarinia.Core.ClientService.Client;
 using Drarinia.Core.Model;
-using Drarinia.Client.Basic.Events.ApplicationEvents;
 using Prism.Events;
 
 namespace Drarinia.Client.Modules.Components.ViewModels

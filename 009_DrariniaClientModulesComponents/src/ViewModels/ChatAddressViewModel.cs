@@ -1,9 +1,8 @@
-using Drarinia.Client.Basic.Constants;
+using ChatUrlClient;
 using Drarinia.Client.Common;
 using Drarinia.Client.Common.Base;
 using Drarinia.Client.Common.Extessions;
 using Drarinia.Client.Common.ViewModel;
-using Drarinia.Client.Common.ViewModel.Base;
 using Drarinia.Client.Controls.Controls;
 using Drarinia.Client.EntityModels.Login;
 using Drarinia.Client.EntityModels.Menu;
@@ -468,6 +467,7 @@ namespace Drarinia.Client.Modules.Components.ViewModels
             }
 
             var ret = await WebAppClient.CreateChatUrlAsync();
+            MyUrl = YourUrl = ret;
         }
 
         public async Task UpdateLang()

@@ -1,3 +1,4 @@
+using ChatUrlClient;
 using Drarinia.Client.Common;
 using Drarinia.Client.Common.Base;
 using Drarinia.Client.Common.Extessions;

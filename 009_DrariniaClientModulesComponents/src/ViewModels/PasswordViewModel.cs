@@ -2,8 +2,6 @@ using Drarinia.Client.Basic;
 using Drarinia.Client.Common;
 using Drarinia.Client.Common.Base;
 using Drarinia.Client.Common.Extessions;
-using Drarinia.Client.Common.FileHandlers.Csv;
-using Drarinia.Client.Common.IoC.Services;
 using Drarinia.Client.Common.Validation;
 using Drarinia.Client.Common.ViewModel;
 using Drarinia.Client.EntityModels.Login;

@@ -1,7 +1,6 @@
 using Drarinia.Client.Common;
 using Drarinia.Client.Common.Base;
 using Drarinia.Client.Common.Extessions;
-using Drarinia.Client.Common.FileHandlers.Csv;
 using Drarinia.Client.Common.ViewModel;
 using Drarinia.Client.EntityModels.Login;
 using Drarinia.Client.MapModels;

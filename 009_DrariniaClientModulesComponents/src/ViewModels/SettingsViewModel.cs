@@ -1,4 +1,4 @@
-using Drarinia.Client.Basic.LanguageManager;
+using Drarinia.Client.Basic;
 using Drarinia.Client.Common.Base;
 using Drarinia.Client.Common.Extessions;
 using Drarinia.Client.Common.ViewModel;
@@ -757,7 +757,7 @@ namespace Drarinia.Client.Modules.Components.ViewModels
 
             CancelCommand = new RelayCommand(() =>
             {
-                ResetColorCommand.Execute(null);
+                ResetAllColorCommand.Execute(null);
                 _notification.CallBackItems = null;
                 _notification.Confirmed = false;
                 FinishInteraction?.Invoke();

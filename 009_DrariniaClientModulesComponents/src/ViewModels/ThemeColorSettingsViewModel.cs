@@ -17,7 +17,7 @@ using System.Windows;
 
 namespace Drarinia.Client.Modules.Components.ViewModels
 {
-    internal class ThemeColorSettingsViewModel : ViewModelBase, IInteractionRequestAware
+    public class ThemeColorSettingsViewModel : ViewModelBase, IInteractionRequestAware
     {
         #region 私有成员
 

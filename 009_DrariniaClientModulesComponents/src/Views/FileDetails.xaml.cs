@@ -8,7 +8,6 @@ using Drarinia.Client.Service;
 using Drarinia.Client.Service.LocalService;
 using Drarinia.Client.Service.StaticService;
 using Drarinia.Core.ClientService.Model;
-using Prism.Ioc;
 using System;
 using System.Collections.Generic;
 using System.Linq;
