@@ -1,5 +1,4 @@
 using Drarinia.Client.Basic;
-using Drarinia.Client.Basic.Manager;
 using Drarinia.Client.Common;
 using Drarinia.Client.Common.Base;
 using Drarinia.Client.Common.ViewModel;

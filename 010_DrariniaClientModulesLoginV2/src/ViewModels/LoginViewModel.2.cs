@@ -1,35 +1,23 @@
 using Drarinia.Client.Basic;
 using Drarinia.Client.Common.Base;
 using Drarinia.Client.Common.Extessions;
-using Drarinia.Client.Common.Helper;
 using Drarinia.Client.Common.ViewModel;
 using Drarinia.Client.Controls;
-using Drarinia.Client.Controls.Arguments;
 using Drarinia.Client.Controls.Themes;
 using Drarinia.Client.Controls.ViewModel;
 using Drarinia.Client.EntityModels;
-using Drarinia.Client.EntityModels.Controls;
 using Drarinia.Client.EntityModels.Login;
-using Drarinia.Client.EntityModels.Maps;
-using Drarinia.Client.Localtion;
 using Drarinia.Client.MapModels;
-using Drarinia.Client.Modules.Controls;
 using Drarinia.Client.Service;
 using Drarinia.Client.Service.WcfService;
 using Drarinia.Core.Model;
-using Drarinia.Core.Model.Request;
-using Drarinia.Core.Model.Response;
-using Drarinia.Core.Model.Service;
-using Microsoft.Expression.Prototyping.Model;
-using Microsoft.Expression.Prototyping.SketchControls;
-using Microsoft.Expression.Prototyping.Services;
 using Newtonsoft.Json;
 using Prism.Commands;
 using System;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows;
-using IDataServerInfo = Drarinia.Client.Service.WcfLocateServices.IDataServerInfo;
+using StaticService = Drarinia.Client.Service.StaticService;
 
 namespace Drarinia.Client.Modules.LoginV2.ViewModels
 {
@@ -109,10 +97,10 @@ namespace Drarinia.Client.Modules.LoginV2.ViewModels
                  LoginFailed();
              };
 
-            UpdateTranslateStatusAction = OnUpdateTranslateStatus;
-            UpdateTranslateFileTypeAction = OnUpdateTranslateFileType;
-            UpdateTranslatePercentAction = OnUpdateTranslatePercent;
-            UpdateTranslateFileNameAction = OnUpdateTranslateFileName;
+            UpdateTranslateStatusAction = OnTranslatingChanged;
+            UpdateTranslateFileTypeAction = OnTransFileTypeChanged;
+            UpdateTranslatePercentAction = OnTranslatePercentChanged;
+            UpdateTranslateFileNameAction = OnTransFileNameChanged;
 
             ShowSettingAction = Arg =>
             {

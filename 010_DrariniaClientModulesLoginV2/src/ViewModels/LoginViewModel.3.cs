@@ -1,31 +1,9 @@
 using Drarinia.Client.Common.Base;
-using Drarinia.Client.Common.Command;
-using Drarinia.Client.Common.Service;
 using Drarinia.Client.Common.ViewModel;
 using Drarinia.Client.Controls.Themes;
-using Drarinia.Client.EntityModels.DataSource;
 using Drarinia.Client.EntityModels.Login;
 using Drarinia.Client.MapModels;
-using Drarinia.Client.Modules.Components.Base;
-using Drarinia.Client.Modules.Components.Controls.ActiveButtonModule;
-using Drarinia.Client.Modules.Components.Controls.TranslateFile;
-using Drarinia.Client.Modules.Components.Controls.WaitingForm;
-using Drarinia.Client.Modules.Components.Interfaces;
-using Drarinia.Client.Modules.LoginV2.Command;
-using Drarinia.Client.Modules.LoginV2.Controls.About;
-using Drarinia.Client.Modules.LoginV2.Controls.Chat.NetAddress;
-using Drarinia.Client.Modules.LoginV2.Controls.Setting;
-using Drarinia.Client.Modules.LoginV2.Controls.SetLanguage;
-using Drarinia.Client.Modules.LoginV2.Controls.ToolTip;
-using Drarinia.Client.Modules.LoginV2.Controls.ViewMemory;
-using Drarinia.Client.Modules.LoginV2.Controls.WorkPeers;
-using Drarinia.Client.Modules.LoginV2.Enums;
-using Drarinia.Client.Modules.LoginV2.Helpers;
-using Drarinia.Client.Modules.LoginV2.Resources;
 using Drarinia.Client.Modules.LoginV2.Views;
-using Drarinia.Client.Service.KeyboardHook;
-using Drarinia.Client.Service.Models;
-using Drarinia.Client.Service.Service;
 using Drarinia.Client.Service.StaticService;
 using Drarinia.Client.Service.WcfService;
 using Lib.Base;
@@ -39,10 +17,6 @@ using System.Reactive.Linq;
 using System.Windows;
 using Window = System.Windows.Window;
 using StaticService = Drarinia.Client.Service.StaticService;
-using static Lib.Log.LogHelper;
-using Drarinia.Client.Service.ViewModel;
-using Drarinia.Client.MapModels.Common;
-using Drarinia.Client.Modules.LoginV2.Controls.McDrag;
 
 namespace Drarinia.Client.Modules.LoginV2.ViewModels
 {

@@ -15,7 +15,6 @@ namespace Drarinia.Client.Modules.LoginV2.ViewModels
     using Drarinia.Core.ClientService.Client;
     using Prism.Commands;
     using Prism.Events;
-    using Prism.Ioc;
     using System;
     using System.Collections.Generic;
     using System.Collections.ObjectModel;
@@ -468,6 +467,10 @@ namespace Drarinia.Client.Modules.LoginV2.ViewModels
                         }
                     }
                 });
+                var about = more?.Items?.FirstOrDefault(T => T.Tag.ToString() == "about");
+                (about != null).TrueAction(() => about.ActionCommand = new RelayCommand((T) => MessageBase.Notify("ShowAboutTELBEZO")));
+                var logout = more?.Items?.FirstOrDefault(T => T.Tag.ToString() == "logout");
+                (logout != null).TrueAction(() => logout.ActionCommand = new RelayCommand((T) => MessageBase.Notify(MessageTag.Restart.ToString())));
                 var uiLang = Menus.FirstOrDefault(T => T.Tag.ToString() == "uilang");
                 (uiLang != null).TrueAction(() => uiLang.ActionCommand = new RelayCommand((T) => LoadLangAsync()));
                 var themeColor = Menus.FirstOrDefault(T => T.Tag.ToString() == "themeColor");

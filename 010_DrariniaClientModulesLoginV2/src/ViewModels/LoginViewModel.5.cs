@@ -6,9 +6,7 @@ using System.Windows;
 using Drarinia.Client.Basic;
 using Drarinia.Client.Common;
 using Drarinia.Client.Common.Base;
-using Drarinia.Client.Common.DI;
 using Drarinia.Client.Common.ViewModel;
-using Drarinia.Client.EntityModels.Download;
 using Drarinia.Client.EntityModels.Enums;
 using Drarinia.Client.EntityModels.Login;
 using Drarinia.Client.EntityModels.Menu;
@@ -16,15 +14,13 @@ using Drarinia.Client.MapModels;
 using Drarinia.Client.Modules.Components;
 using Drarinia.Client.Service;
 using Drarinia.Client.Service.WcfService;
-using Drarinia.Client.Service.WcfService.Service;
-using Drarinia.Client.Service.WinForm;
-using Drarinia.Client.Service.WinForm.Helper;
 using Drarinia.Core.ClientService.Client;
 using Lib.Base;
 using Prism.Events;
 using Prism.Interactivity.InteractionRequest;
 using Prism.Regions;
 using Timer = System.Timers.Timer;
+using StaticService = Drarinia.Client.Service.StaticService;
 
 namespace Drarinia.Client.Modules.LoginV2.ViewModels
 {

@@ -15,9 +15,9 @@ namespace Drarinia.Client.Modules.LoginV2.ViewModels
     public partial class LoginViewModel : ViewModelBase
     {
 
-        System.Action<object> ShowMessageInfoAction;
-        System.Action<object> ShowEnsureMessageInfo;
-        System.Action<object> ConfirmMessageInfoAction;
+        System.Action<dynamic> ShowMessageInfoAction;
+        System.Action<dynamic> ShowEnsureMessageInfo;
+        System.Action<dynamic> ConfirmMessageInfoAction;
         System.Action<object> CloseFirstMemoryAction;
         System.Action<object> ToFailedLoginAction;
         System.Action<object> UpdateTranslateStatusAction;
@@ -25,15 +25,15 @@ namespace Drarinia.Client.Modules.LoginV2.ViewModels
         System.Action<object> UpdateTranslatePercentAction;
         System.Action<object> UpdateTranslateFileNameAction;
         System.Action<object> ShowSettingAction;
-        System.Action<object> ShowSetLangAction;
+        System.Action<dynamic> ShowSetLangAction;
         System.Action<object> UpdateUserConfigsAction;
         System.Action<object> SetThemeAction;
-        System.Action<object> SetThemeColorAction;
+        System.Action<dynamic> SetThemeColorAction;
         System.Action<object> SetEnableAniAction;
         System.Action<object> ShowModifyPasswordAction;
         System.Action<object> ShowChatAddressAction;
         System.Action<object> UpdateFlagsAction;
-        System.Action<object> ShowMemoriesAndFilesAction;
+        System.Action<dynamic> ShowMemoriesAndFilesAction;
         System.Action<object> ShowAddMemoryAction;
         System.Action<object> ShowAboutTELBEZOAction;
 

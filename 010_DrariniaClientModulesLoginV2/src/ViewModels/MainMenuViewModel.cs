@@ -1,11 +1,9 @@
-using Drarinia.Client.Basic.Utilities;
 using Drarinia.Client.Common.Base;
 using Drarinia.Client.Common.ViewModel;
 using Drarinia.Client.Controls.Base;
 using Drarinia.Client.Controls.Controls;
 using Drarinia.Client.EntityModels.Enums;
 using Drarinia.Client.MapModels;
-using Drarinia.Client.MapModels.Entity;
 using Prism.Interactivity.InteractionRequest;
 using System.Collections.Specialized;
 

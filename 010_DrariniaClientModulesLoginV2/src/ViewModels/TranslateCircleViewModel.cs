@@ -361,7 +361,7 @@ namespace Drarinia.Client.Modules.LoginV2.ViewModels
         private string TargetPath;
         /// <summary>
         /// Maps a lower-cased extension to a file type, for example ".docx" to Word and ".odt" to
-        /// OpenOffice. Any extension not listed gives null.
+        /// Odt. Any extension not listed gives null.
         /// </summary>
         private TransFileType? GetFileType(string fileType)
         {
@@ -376,10 +376,10 @@ namespace Drarinia.Client.Modules.LoginV2.ViewModels
                     fileTypeChecked = TransFileType.Word;
                     break;
                 case ".ppt":
-                    fileTypeChecked = TransFileType.PowerPoint;
+                    fileTypeChecked = TransFileType.Ppt;
                     break;
                 case ".pptx":
-                    fileTypeChecked = TransFileType.PowerPoint;
+                    fileTypeChecked = TransFileType.Ppt;
                     break;
                 case ".xls":
                     fileTypeChecked = TransFileType.Excel;
@@ -388,13 +388,13 @@ namespace Drarinia.Client.Modules.LoginV2.ViewModels
                     fileTypeChecked = TransFileType.Excel;
                     break;
                 case ".pdf":
-                    fileTypeChecked = TransFileType.PDF;
+                    fileTypeChecked = TransFileType.Pdf;
                     break;
                 case ".odt":
-                    fileTypeChecked = TransFileType.OpenOffice;
+                    fileTypeChecked = TransFileType.Odt;
                     break;
                 case ".txt":
-                    fileTypeChecked = TransFileType.PlainText;
+                    fileTypeChecked = TransFileType.Txt;
                     break;
                 default:
                     break;

@@ -5,8 +5,6 @@ using System.Windows.Media;
 using Drarinia.Client.Common;
 using Drarinia.Client.Common.Base;
 using Drarinia.Client.Common.Prism;
-using Drarinia.Client.Common.Service.Interface;
-using Drarinia.Client.Common.Util;
 using System.Reactive.Linq;
 using Drarinia.Client.EntityModels;
 using Drarinia.Client.Common.ViewModel;

@@ -1,5 +1,5 @@
 using Drarinia.Client.Basic;
-using Drarinia.Client.Basic.LanguageManager;
+using static Drarinia.Client.Basic.LanguageManager;
 using Drarinia.Client.Common;
 using Drarinia.Client.Common.Base;
 using Drarinia.Client.Common.Transition;
@@ -17,6 +17,7 @@ using Drarinia.Client.Modules.Components.ViewModels;
 using Drarinia.Client.Modules.Components.Views;
 using Drarinia.Client.Modules.LoginV2.ViewModels;
 using Drarinia.Client.Service.StaticService;
+using Drarinia.Core.ClientService;
 using Drarinia.Core.ClientService.DataContract;
 using Drarinia.Core.Model;
 using Microsoft.Expression.Controls;
@@ -112,6 +113,7 @@ namespace Drarinia.Client.Modules.LoginV2.Views
                 .Subscribe(t =>
                 {
                     HandleExpandLang(t);
+                    MakeExpand();
                 });
 
             // Hover changes are debounced by 0.3 s, so passing over the menu briefly does not swap
@@ -211,6 +213,27 @@ namespace Drarinia.Client.Modules.LoginV2.Views
         public void CloseNotify()
         {
             MessageBase.NotifyObject(MessageTag.ShowOrHideSmallNotify.ToString(), false);
+        }
+
+        /// <summary>
+        /// Shows the small notice a NotifyData carries while its IsShow is set; anything else, such
+        /// as false, hides it.
+        /// </summary>
+        private void eh(dynamic arg)
+        {
+            var data = arg as NotifyData;
+            smallNotify.DataContext = data?.Info;
+            smallNotify.Visibility = data != null && data.IsShow ? Visibility.Visible : Visibility.Collapsed;
+        }
+
+        /// <summary>
+        /// A menu item with sub-items runs its command as its sub-menu opens, so the sub-items get
+        /// their commands and checks.
+        /// </summary>
+        private void MenuItem_SubmenuOpened(object sender, RoutedEventArgs e)
+        {
+            if (e.OriginalSource == sender)
+                ((sender as MenuItem).DataContext as MenuInfoVModel)?.ActionCommand?.Execute(null);
         }
 
         private void HandledOverOnMenu(bool t)

@@ -1,7 +1,6 @@
 using Drarinia.Client.Common.Base;
 using Drarinia.Client.Common.Prism;
 using Drarinia.Client.Common.ViewModel;
-using Drarinia.Client.Common.Win;
 using Drarinia.Client.Controls.AnimationHelper;
 using Drarinia.Client.Controls.Base;
 using Drarinia.Client.EntityModels.Login;

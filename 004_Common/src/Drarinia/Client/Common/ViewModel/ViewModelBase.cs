@@ -25,7 +25,7 @@ namespace Drarinia.Client.Common.ViewModel
         private bool _isValid;
         private bool _isTranslating;
         private string _transFileName;
-        private TransFileType? _transFileType;
+        private TransFileType _transFileType;
         private string _translatePercent;
         private string _title;
 
@@ -63,7 +63,7 @@ namespace Drarinia.Client.Common.ViewModel
 
         public string TransFileName { get => _transFileName; set => SetProperty(ref _transFileName, value); }
 
-        public TransFileType? TransFileType { get => _transFileType; set => SetProperty(ref _transFileType, value); }
+        public TransFileType TransFileType { get => _transFileType; set => SetProperty(ref _transFileType, value); }
 
         public string TranslatePercent { get => _translatePercent; set => SetProperty(ref _translatePercent, value); }
 

@@ -1,5 +1,6 @@
 using System;
 using System.Windows;
+using System.Windows.Input;
 using System.Windows.Media.Animation;
 
 namespace Drarinia.Client.Controls.AnimationHelper
@@ -21,6 +22,23 @@ namespace Drarinia.Client.Controls.AnimationHelper
         {
             storyboard.Completed += (sender, e) => action();
             return storyboard;
+        }
+
+        /// <summary>
+        /// Restarts the element's repeating storyboards, as AnimationHelper does.
+        /// </summary>
+        public static void HandleForeverStoryBoard(this FrameworkElement element)
+        {
+            AnimationHelper.HandleForeverStoryBoard(element);
+        }
+
+        /// <summary>
+        /// Whether the mouse is over the element's area.
+        /// </summary>
+        public static bool IsMouseIn(this FrameworkElement element)
+        {
+            var point = Mouse.GetPosition(element);
+            return point.X >= 0 && point.Y >= 0 && point.X <= element.ActualWidth && point.Y <= element.ActualHeight;
         }
     }
 }

@@ -73,7 +73,7 @@ namespace Drarinia.Client.Controls.Base
 
 	public class UITransModel : UIModel
 	{
-		public object Pars { get; set; }
+		public dynamic Pars { get; set; }
 	}
 
 	public class UINoneModel : UIModel
