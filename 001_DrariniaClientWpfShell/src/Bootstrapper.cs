@@ -1,4 +1,5 @@
-using Microsoft.Practices.Unity;
+using Unity;
+using Unity.Lifetime;
 using Prism.Unity;
 using System.Windows;
 using Drarinia.Client.Common.Base;

@@ -1,6 +1,4 @@
 using Drarinia.Client.Common.Base;
-using Drarinia.Client.Wpf.Shell.LocalException;
-using Drarinia.Client.Wpf.Shell.Models;
 using Lib.Log;
 using System;
 using System.ComponentModel;

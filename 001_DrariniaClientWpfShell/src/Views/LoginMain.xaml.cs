@@ -2,7 +2,6 @@ using Drarinia.Client.Common.Base;
 using Drarinia.Client.Controls.Base;
 using Drarinia.Client.ICommand;
 using Drarinia.Client.MapModels;
-using Microsoft.Practices.Unity;
 using Prism.Events;
 using Prism.Modularity;
 using System;
