@@ -1,9 +1,11 @@
 // Stand-in for the maker's Lib.Wcf.Client library (not available from any registry): a client
-// channel that watches itself with a heartbeat and reconnects. WCF under Mono cannot carry the
-// Task-based contracts, so the channel reaches a service registered in this process at the
-// same address and port (ServiceRegistry), and fails as an unreachable endpoint when none is.
+// channel that watches itself with a heartbeat and reconnects, and the listening side that
+// serves a contract at an address and port. WCF under Mono cannot carry the Task-based
+// contracts, so the calls travel over TCP as lines of JSON (Connection).
 using System;
 using System.Collections.Concurrent;
+using System.Net;
+using System.Net.Sockets;
 using System.ServiceModel;
 using System.Threading;
 using System.Threading.Tasks;
@@ -17,31 +19,51 @@ namespace Lib.Wcf.Client
     }
 
     /// <summary>
-    /// The services offered in this process, by address and port.
+    /// The services this process offers, each listening over TCP at its address and port.
     /// </summary>
     public static class ServiceRegistry
     {
-        private static readonly ConcurrentDictionary<string, Func<Type, object, object>> Hosts = new ConcurrentDictionary<string, Func<Type, object, object>>();
+        private static readonly ConcurrentDictionary<string, (TcpListener listener, ConcurrentDictionary<Connection, bool> connections)> Hosts =
+            new ConcurrentDictionary<string, (TcpListener, ConcurrentDictionary<Connection, bool>)>();
 
         /// <summary>
-        /// openChannel gets the contract type and the client's callback object and returns the
-        /// channel that serves that contract.
+        /// Listens at ip:port; for each connection, openChannel gets the contract type the
+        /// client names and a proxy of its callback contract (or null), and returns the channel
+        /// that serves that contract, or null when none is served.
         /// </summary>
         public static void Register(string ip, int port, Func<Type, object, object> openChannel)
         {
-            Hosts[$"{ip}:{port}"] = openChannel;
+            var listener = new TcpListener(IPAddress.Parse(ip), port);
+            var connections = new ConcurrentDictionary<Connection, bool>();
+            listener.Start();
+            Hosts[$"{ip}:{port}"] = (listener, connections);
+            Task.Run(async () =>
+            {
+                while (true)
+                {
+                    var tcp = await listener.AcceptTcpClientAsync();
+                    _ = Task.Run(() =>
+                    {
+                        var connection = Connection.Accept(tcp, openChannel);
+                        if (connection == null)
+                            return;
+                        connections[connection] = true;
+                        connection.Closed += (s, e) => connections.TryRemove(connection, out _);
+                    });
+                }
+            });
         }
 
+        /// <summary>
+        /// Stops listening and closes every connection, as a server going down does.
+        /// </summary>
         public static void Unregister(string ip, int port)
         {
-            Hosts.TryRemove($"{ip}:{port}", out _);
-        }
-
-        internal static object Open(string ip, int port, Type contract, object callback)
-        {
-            if (Hosts.TryGetValue($"{ip}:{port}", out var open) && open(contract, callback) is object channel)
-                return channel;
-            throw new EndpointNotFoundException($"No {contract.Name} listens at {ip}:{port}.");
+            if (!Hosts.TryRemove($"{ip}:{port}", out var host))
+                return;
+            host.listener.Stop();
+            foreach (var connection in host.connections.Keys)
+                connection.Dispose();
         }
     }
 
@@ -52,6 +74,7 @@ namespace Lib.Wcf.Client
         private readonly int _port;
         private readonly ClientBindingType _bindingType;
         private readonly object _callbackInstance;
+        private Connection _connection;
         private Timer _timer;
         private int _beating;
         private bool _disposed;
@@ -95,6 +118,8 @@ namespace Lib.Wcf.Client
             {
                 if (!IsConnected)
                     Open();
+                else if (!_connection.IsOpen)
+                    throw new CommunicationException("The connection was lost.");
                 else if (Heartbeat != null)
                     await Heartbeat(this);
             }
@@ -114,8 +139,9 @@ namespace Lib.Wcf.Client
 
         private void Open()
         {
-            (Proxy as IDisposable)?.Dispose();
-            Proxy = (T)ServiceRegistry.Open(_ip, _port, typeof(T), _callbackInstance);
+            _connection?.Dispose();
+            _connection = Connection.Open(_ip, _port, typeof(T), _callbackInstance);
+            Proxy = (T)_connection.Proxy(typeof(T));
             IsConnected = true;
             Connected?.Invoke(this, EventArgs.Empty);
         }
@@ -125,7 +151,7 @@ namespace Lib.Wcf.Client
             _disposed = true;
             _timer?.Dispose();
             IsConnected = false;
-            (Proxy as IDisposable)?.Dispose();
+            _connection?.Dispose();
         }
 
         public override string ToString()

@@ -93,7 +93,7 @@ namespace TranslationServer
             }
         });
 
-        private static IEnumerable<Domain> Flatten(IEnumerable<Domain> domains) => domains.SelectMany(d => new[] { d }.Concat(Flatten(d.Domains ?? new List<Domain>())));
+        internal static IEnumerable<Domain> Flatten(IEnumerable<Domain> domains) => domains.SelectMany(d => new[] { d }.Concat(Flatten(d.Domains ?? new List<Domain>())));
 
         public Task<List<MemoryLib>> GetMemoryLibsAsync() => Run(() =>
         {

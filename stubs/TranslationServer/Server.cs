@@ -1,7 +1,7 @@
 // Stand-in for the translation server (the maker's server cannot be had): it serves the
-// project's own contracts IClientService and IFileService in this process, through the
-// Lib.Wcf.Client stand-in's ServiceRegistry, and calls back through IClientServiceCallback.
-// Whoever starts it (a test or a try) supplies the accounts and domains; everything else is
+// project's own contracts IClientService and IFileService over the Lib.Wcf.Client stand-in's
+// TCP transport, and calls back through IClientServiceCallback. Whoever starts it (a test, or
+// its console program with a data file) supplies the accounts and domains; everything else is
 // kept in memory and computed from what the clients send.
 using Drarinia.Core.ClientService.DataContract;
 using Drarinia.Core.ClientService.Model;

@@ -1,5 +1,6 @@
-// Stand-in for the update server, not part of the program: it serves IUpdateService in-process
-// (through the Lib.Wcf.Client registry) from the packages whoever starts it puts in Packages.
+// Stand-in for the update server, not part of the program: it serves IUpdateService over the
+// Lib.Wcf.Client stand-in's TCP transport from the packages whoever starts it (a test, or its
+// console program with a data file) puts in Packages.
 using Lib.Update.DataContract;
 using Lib.Wcf.Client;
 using System;

@@ -23,7 +23,7 @@ namespace Drarinia.Tests.Core
     /// </summary>
     public sealed class ServerFixture : IDisposable
     {
-        private static int _nextPort = 18000;
+        private static int _nextPort = 18100;
 
         public Server Server { get; } = new Server();
         public int Port { get; } = Interlocked.Increment(ref _nextPort);
@@ -178,6 +178,29 @@ namespace Drarinia.Tests.Core
                 finally
                 {
                     ClientManager.AccountLoginedOnOtherPlace -= handler;
+                }
+            }
+        }
+
+        [Fact]
+        public async Task ServerGoingDown_FailsTheCallAndTheHeartbeatSaysSo()
+        {
+            using (var fixture = new ServerFixture(Plain()))
+            {
+                int lost = 0;
+                EventHandler handler = (s, e) => lost++;
+                ClientManager.DisConnected += handler;
+                try
+                {
+                    fixture.Server.Stop();
+
+                    await Assert.ThrowsAsync<CommunicationException>(() => ClientManager.Proxy.GetRemainWordsAsync());
+                    await ClientManager.Check();
+                    Assert.Equal(1, lost);
+                }
+                finally
+                {
+                    ClientManager.DisConnected -= handler;
                 }
             }
         }
