@@ -57,7 +57,7 @@ namespace Drarinia.Client.Service.StaticService
         /// <summary>
         /// 第一、第二视图 of the floating window
         /// </summary>
-        First = 0x5,
-        Second = 0x6,
+        First = BeforeLogin,
+        Second = LoginSuccessed,
     }
 }

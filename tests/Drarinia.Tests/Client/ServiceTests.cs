@@ -87,6 +87,13 @@ namespace Drarinia.Tests.Client
             var set = menu.Single(m => m.Tag.ToString() == "set");
             Assert.Equal(new[] { "translatereport", "changepw" }, set.Items.Select(i => i.Tag.ToString()));
         }
+
+        [Fact]
+        public void ViewProcess_FirstAndSecondAreTheStatesBeforeAndAfterSignIn()
+        {
+            Assert.Equal(CurrentViewProcess.WaitingForLogin, CurrentViewProcess.First);
+            Assert.Equal(CurrentViewProcess.OnLine, CurrentViewProcess.Second);
+        }
     }
 
     [Collection("Server")]
