@@ -236,6 +236,12 @@ namespace Drarinia.Client.Modules.LoginV2.Views
                 ((sender as MenuItem).DataContext as MenuInfoVModel)?.ActionCommand?.Execute(null);
         }
 
+        private void ConfirmWindow_Loaded(object sender, RoutedEventArgs e)
+        {
+            var window = (Window)sender;
+            window.DataContext = ((MessageNotification)window.DataContext).Content;
+        }
+
         private void HandledOverOnMenu(bool t)
         {
             if (t)
