@@ -27,6 +27,8 @@ namespace Drarinia.Client.Common.Transition
             grid.AppendChild(new FrameworkElementFactory(typeof(ContentPresenter), "PART_Old"));
             grid.AppendChild(new FrameworkElementFactory(typeof(ContentPresenter), "PART_New"));
             TemplateProperty.OverrideMetadata(typeof(TransitionPresenter), new FrameworkPropertyMetadata(new ControlTemplate(typeof(TransitionPresenter)) { VisualTree = grid }));
+            // Content set in code (TpBehaviour) goes back to the bound model and keeps the binding.
+            ContentProperty.OverrideMetadata(typeof(TransitionPresenter), new FrameworkPropertyMetadata { BindsTwoWayByDefault = true });
         }
 
         public override void OnApplyTemplate()
