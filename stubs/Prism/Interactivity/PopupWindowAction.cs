@@ -35,6 +35,12 @@ namespace Prism.Interactivity
         }
 
         /// <summary>
+        /// When set, what the window shows is a new instance of this type at each opening, in
+        /// place of WindowContent.
+        /// </summary>
+        public Type WindowContentType { get; set; }
+
+        /// <summary>
         /// Shows the window with ShowDialog, which returns when it closes, rather than Show.
         /// </summary>
         public bool IsModal
@@ -71,7 +77,7 @@ namespace Prism.Interactivity
                 return;
             }
             var notification = args.Context;
-            var content = WindowContent;
+            var content = WindowContentType != null ? (FrameworkElement)Activator.CreateInstance(WindowContentType) : WindowContent;
             var window = new DefaultWindow();
             var style = WindowStyle;
             if (style != null)
