@@ -76,6 +76,8 @@ namespace Drarinia.Client.Modules.Components.ViewModels
                 }
             });
             MessageReceiver.MessageReceive(this, "SetMemoriesAndFilesLoaded", async obj => await Reload());
+            MessageReceiver.MessageReceive(this, "UpdateMemoryLibs", async obj => { if (IsExpand1) await Reload(); });
+            MessageReceiver.MessageReceive(this, "UpdateFileLibs", async obj => { if (!IsExpand1) await Reload(); });
             LocalClientService = new LocalClientService();
             Reload();
         }
