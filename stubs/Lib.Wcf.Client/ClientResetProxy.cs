@@ -121,7 +121,7 @@ namespace Lib.Wcf.Client
                 else if (!_connection.IsOpen)
                     throw new CommunicationException("The connection was lost.");
                 else if (Heartbeat != null)
-                    await Heartbeat(this);
+                    await Heartbeat(this).ConfigureAwait(false);
             }
             catch (Exception)
             {

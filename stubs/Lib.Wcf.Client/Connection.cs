@@ -146,11 +146,12 @@ namespace Lib.Wcf.Client
 
         /// <summary>
         /// Sends a call and returns a task of the method's return type that completes with the
-        /// answer; a one-way call is done once it is sent.
+        /// answer; a one-way call is done once it is sent. As on a real channel, the answer
+        /// completes on a pool thread, never on the caller's context, so a caller may block on it.
         /// </summary>
         public Task Invoke(MethodInfo method, object[] args)
         {
-            var answer = new TaskCompletionSource<JToken>();
+            var answer = new TaskCompletionSource<JToken>(TaskCreationOptions.RunContinuationsAsynchronously);
             var message = new Message { Id = Interlocked.Increment(ref _lastId), Method = method.ToString(), Args = JArray.FromObject(args, Serializer) };
             if (IsOneWay(method))
                 answer.SetResult(null);
@@ -171,7 +172,7 @@ namespace Lib.Wcf.Client
                 .MakeGenericMethod(method.ReturnType.GetGenericArguments()[0]).Invoke(null, new object[] { answer.Task });
         }
 
-        private static async Task<T> Typed<T>(Task<JToken> answer) => (await answer).ToObject<T>(Serializer);
+        private static async Task<T> Typed<T>(Task<JToken> answer) => (await answer.ConfigureAwait(false)).ToObject<T>(Serializer);
 
         private void Complete(Message answer)
         {
@@ -202,7 +203,7 @@ namespace Lib.Wcf.Client
                     throw new FaultException($"{call.Method} is not served here.");
                 var parameters = method.GetParameters();
                 var task = (Task)method.Invoke(_target, parameters.Select((p, i) => call.Args[i].ToObject(p.ParameterType, Serializer)).ToArray());
-                await task;
+                await task.ConfigureAwait(false);
                 if (method.ReturnType.IsGenericType)
                     answer.Result = JToken.FromObject(method.ReturnType.GetProperty("Result").GetValue(task) ?? JValue.CreateNull(), Serializer);
             }

@@ -182,14 +182,26 @@ namespace Drarinia.Tests.Core
             }
         }
 
+        /// <summary>
+        /// Posts to its thread's queue, as the UI thread's dispatcher does: nothing posted runs
+        /// while that thread is blocked.
+        /// </summary>
+        private class QueueContext : SynchronizationContext
+        {
+            private readonly ConcurrentQueue<(SendOrPostCallback, object)> _posted = new ConcurrentQueue<(SendOrPostCallback, object)>();
+
+            public override void Post(SendOrPostCallback d, object state) => _posted.Enqueue((d, state));
+        }
+
         [Fact]
-        public async Task ServerGoingDown_FailsTheCallAndTheHeartbeatSaysSo()
+        public async Task ServerGoingDownAndBack_TheHeartbeatSaysSoAndACheckFromTheUIThreadReconnects()
         {
             using (var fixture = new ServerFixture(Plain()))
             {
-                int lost = 0;
-                EventHandler handler = (s, e) => lost++;
-                ClientManager.DisConnected += handler;
+                int lost = 0, back = 0;
+                EventHandler lostHandler = (s, e) => lost++, backHandler = (s, e) => back++;
+                ClientManager.DisConnected += lostHandler;
+                ClientManager.Connected += backHandler;
                 try
                 {
                     fixture.Server.Stop();
@@ -197,10 +209,27 @@ namespace Drarinia.Tests.Core
                     await Assert.ThrowsAsync<CommunicationException>(() => ClientManager.Proxy.GetRemainWordsAsync());
                     await ClientManager.Check();
                     Assert.Equal(1, lost);
+
+                    // As after a failed call on the UI thread: Check reopens the channel, whose
+                    // Connected handler blocks on the session token.
+                    fixture.Server.Start("127.0.0.1", fixture.Port);
+                    var answered = new TaskCompletionSource<UserEncryptionType>();
+                    var ui = new Thread(() =>
+                    {
+                        SynchronizationContext.SetSynchronizationContext(new QueueContext());
+                        ClientManager.Check().Wait();
+                        answered.SetResult(ClientManager.Proxy.GetUserType("alice").Result.Item1);
+                    }) { IsBackground = true };
+                    ui.Start();
+
+                    Assert.Same(answered.Task, await Task.WhenAny(answered.Task, Task.Delay(5000)));
+                    Assert.Equal(UserEncryptionType.None, answered.Task.Result);
+                    Assert.Equal(1, back);
                 }
                 finally
                 {
-                    ClientManager.DisConnected -= handler;
+                    ClientManager.DisConnected -= lostHandler;
+                    ClientManager.Connected -= backHandler;
                 }
             }
         }
