@@ -652,6 +652,9 @@ namespace Drarinia.Client.Wpf.Shell
             isDisconnected = false;
             Log.Info("ClientManager_Connected !!!!");
             MessageBase.NotifyObject("NetDisConnected", false);
+            // A new connection is a new session: a user who was signed in signs in again.
+            if (CacheService.Current.ViewProcess == CurrentViewProcess.OnLine)
+                MessageBase.Notify("LoginAction");
         }
 
         private void ClientManager_DisConnected(object sender, EventArgs e)
