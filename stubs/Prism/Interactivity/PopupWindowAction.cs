@@ -26,7 +26,8 @@ namespace Prism.Interactivity
 
         /// <summary>
         /// What the window shows; when it is not set, the window shows the notification's Content.
-        /// The same element is shown again each time the request is raised.
+        /// The same element is shown again each time the request is raised; a closed window keeps
+        /// it until then.
         /// </summary>
         public FrameworkElement WindowContent
         {
@@ -84,6 +85,10 @@ namespace Prism.Interactivity
                 window.Style = style;
             window.DataContext = notification;
             window.Title = notification?.Title ?? string.Empty;
+            // A shared content stays in the window it was last shown in, closed by now, until it
+            // is shown again.
+            if (content?.Parent is Window previous)
+                previous.Content = null;
             window.Content = content ?? notification?.Content;
 
             // Looked at once the content is in the window, so that an inherited DataContext is
@@ -122,7 +127,6 @@ namespace Prism.Interactivity
                     item.FinishInteraction = null;
                     item.Notification = null;
                 }
-                window.Content = null;
                 args.Callback?.Invoke();
             };
 
