@@ -226,16 +226,6 @@ namespace Drarinia.Client.Modules.LoginV2.Views
             smallNotify.Visibility = data != null && data.IsShow ? Visibility.Visible : Visibility.Collapsed;
         }
 
-        /// <summary>
-        /// A menu item with sub-items runs its command as its sub-menu opens, so the sub-items get
-        /// their commands and checks.
-        /// </summary>
-        private void MenuItem_SubmenuOpened(object sender, RoutedEventArgs e)
-        {
-            if (e.OriginalSource == sender)
-                ((sender as MenuItem).DataContext as MenuInfoVModel)?.ActionCommand?.Execute(null);
-        }
-
         private void ConfirmWindow_Loaded(object sender, RoutedEventArgs e)
         {
             var window = (Window)sender;
