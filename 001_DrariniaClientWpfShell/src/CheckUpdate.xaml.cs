@@ -89,7 +89,14 @@ namespace Drarinia.Client.Wpf.Shell
        
         private async void CheckUpdate_Loaded(object sender, RoutedEventArgs e)
         {
-            await HandleUpdate();
+            try
+            {
+                await HandleUpdate();
+            }
+            catch (Exception)
+            {
+                HasError = true;
+            }
         }
 
         private void CheckUpdate_Closing(object sender, CancelEventArgs e)
