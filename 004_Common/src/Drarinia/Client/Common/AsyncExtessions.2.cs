@@ -114,16 +114,16 @@ namespace Drarinia.Client.Common
             // gives the request side one at once, so the timer tick is seen while the request is
             // still pending.
             var query2 = showWaitingFormTimer.CombineLatest(
-                requestObservable.StartWith(default(T)), (time, request) =>
+                requestObservable.Select(r => Tuple.Create(r != null, r)).StartWith(Tuple.Create(false, default(T))), (time, request) =>
                   {
                       System.Console.WriteLine("request");
                       // A non-null result forces the flag to false, so the mask is not raised for
                       // a value that is about to be handled.
-                      if (request != null)
+                      if (request.Item1)
                       {
-                          return new WaitingFormResult<bool, T>(false, request);
+                          return new WaitingFormResult<bool, Tuple<bool, T>>(false, request);
                       }
-                      return new WaitingFormResult<bool, T>(time.IsShowWaitingForm, request);
+                      return new WaitingFormResult<bool, Tuple<bool, T>>(time.IsShowWaitingForm, request);
                   });
             IDisposable result = null;
             result = query2.ObserveOn(Application.Current.Dispatcher).Subscribe(respondData =>
@@ -142,7 +142,7 @@ namespace Drarinia.Client.Common
                           viewModel.IsCancel = false;
                           return;
                       }
-                      if (respondData.IsShowWaitingForm && respondData.Result == null)
+                      if (respondData.IsShowWaitingForm && !respondData.Result.Item1)
                       {
                           System.Console.WriteLine("viewModel.IsShowWaiting = true;");
                           viewModel.IsShowWaiting = true;
@@ -150,14 +150,14 @@ namespace Drarinia.Client.Common
                       }
                       // A null result with the flag off is the first pairing before the timer
                       // fires; nothing to do yet.
-                      if (respondData.Result == null)
+                      if (!respondData.Result.Item1)
                           return;
                       // Dispose first so neither the timer nor the request emits again; onSuccess
                       // runs at most once.
                       if (result != null)
                           result.Dispose();
                       System.Console.WriteLine("onSuccess");
-                      onSuccess(respondData.Result);
+                      onSuccess(respondData.Result.Item2);
                       viewModel.IsShowWaiting = false;
                   }
                   catch (Exception exception)
@@ -406,7 +406,7 @@ namespace Drarinia.Client.Common
             // appears.
             var disposeTimer = Observable.Interval(TimeSpan.FromSeconds(0.5))
                .Delay(TimeSpan.FromSeconds(0.5))
-               .Subscribe(T =>
+               .Subscribe(t =>
                {
                    viewModel.IsShowWaiting = true;
                });
