@@ -29,7 +29,7 @@ namespace Drarinia.Client.Common
 		private static TimeSpan executeTimeOut = TimeSpan.FromSeconds(60);
 
 		/// <summary>
-		/// Repeat resubscribes to the request after each completion. The request is therefore sent
+		/// DoWhile resubscribes to the request after each completion. The request is therefore sent
 		/// again each round until a non-null value arrives, an error occurs, or IsCancel is found
 		/// set.
 		/// </summary>
@@ -38,7 +38,8 @@ namespace Drarinia.Client.Common
 			CompositeDisposable composite = new CompositeDisposable();
 			IObservable<T> observable = requestObservable.StartWith(default(T));
 			IDisposable disposable = null;
-			disposable = Observable.Repeat(requestObservable.StartWith(default(T))).ObserveOn(Application.Current.Dispatcher).Subscribe(respondData =>
+			bool answered = false;
+			disposable = Observable.DoWhile(requestObservable.Select(r => { if (r != null) answered = true; return Tuple.Create(true, r); }).StartWith(Tuple.Create(false, default(T))), () => !answered).ObserveOn(Application.Current.Dispatcher).Subscribe(respondData =>
 			{
 				// IsCancel is read only when a value arrives, so a cancel takes effect at the next
 				// round or response, not at once.
@@ -49,15 +50,16 @@ namespace Drarinia.Client.Common
 					viewModel.IsShowWaiting = false;
 					MessageBox.Show("操作已取消！");
 					Console.WriteLine("IsCancel");
+					viewModel.IsCancel = false;
 				}
 				else
 				{
 					try
 					{
 						Console.WriteLine("Subscribe");
-						// Null is the StartWith seed and means no answer yet; it raises the
+						// The StartWith seed or a null reply means no answer yet; it raises the
 						// overlay instead of calling onSuccess.
-						if (respondData == null)
+						if (!respondData.Item1 || respondData.Item2 == null)
 						{
 							Console.WriteLine("viewModel.IsShowWaiting = true;");
 							viewModel.IsShowWaiting = true;
@@ -71,7 +73,7 @@ namespace Drarinia.Client.Common
 									disposable.Dispose();
 								}
 								Console.WriteLine("onSuccess");
-								onSuccess(respondData);
+								onSuccess(respondData.Item2);
 								viewModel.IsShowWaiting = false;
 							}
 						}
