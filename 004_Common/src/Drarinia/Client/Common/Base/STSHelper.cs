@@ -83,7 +83,8 @@ namespace Drarinia.Client.Common.Base
 					// list does not depend on the engine after it is disposed.
 					foreach (var item in table.ToList())
 					{
-						result.Add(item.Value);
+						if (predicate == null || predicate(item.Key, item.Value))
+							result.Add(item.Value);
 					}
 					return result;
 				}
@@ -92,12 +93,15 @@ namespace Drarinia.Client.Common.Base
 
 		public static bool DeleteRowByNewDB<TKey, TRecord>(string DataBase, string tableName, TKey item)
 		{
-			using (IStorageEngine engine = STSdb4.Database.STSdb.FromFile(DataBase, false))
+			lock (objlock)
 			{
-				var table = engine.OpenXTable<TKey, TRecord>(tableName);
-				table.Delete(item);
-				engine.Commit();
-				return true;
+				using (IStorageEngine engine = STSdb4.Database.STSdb.FromFile(DataBase, false))
+				{
+					var table = engine.OpenXTable<TKey, TRecord>(tableName);
+					table.Delete(item);
+					engine.Commit();
+					return true;
+				}
 			}
 		}
 
@@ -323,6 +327,7 @@ namespace Drarinia.Client.Common.Base
 				{
 					var table = engine.OpenXTable<TKey, TRecord>(TableName);
 					table.Clear();
+					engine.Commit();
 					return true;
 				}
 			}
@@ -568,10 +573,9 @@ namespace Drarinia.Client.Common.Base
 					var table = engine.OpenXTable<TKey, TRecord>(tableName);
 					foreach (var item in table.ToList())
 					{
-						if (predicate != null)
+						if (predicate == null || predicate(item.Key, item.Value))
 						{
-							if (predicate(item.Key, item.Value))
-								result.Add(item.Value);
+							result.Add(item.Value);
 						}
 					}
 					return result;
@@ -599,12 +603,12 @@ namespace Drarinia.Client.Common.Base
 					// by key order, not filtered one by one, so non-matching rows inside the range
 					// are returned as well.
 					var Dongle = table.ToList()
-						.FirstOrDefault(T => predicate(T.Key, T.Value))
+						.FirstOrDefault(T => predicate == null || predicate(T.Key, T.Value))
 						.Key;
 
 					var TheResult = table
 						.Forward(Dongle, true, table.ToList()
-						.LastOrDefault(T => predicate(T.Key, T.Value)).Key, false);
+						.LastOrDefault(T => predicate == null || predicate(T.Key, T.Value)).Key, true);
 
 					foreach (var item in TheResult.ToList())
 					{
@@ -637,7 +641,7 @@ namespace Drarinia.Client.Common.Base
 					var table = engine.OpenXTable<TKey, TRecord>(tableName);
 					// pageIndex is 1-based and rows come in key order: page 2 with pageSize 20
 					// skips 20 rows and returns rows 21 to 40.
-					var items = table.Skip((pageIndex - 1) * pageSize).Take(pageSize);
+					var items = table.Where(T => predicate == null || predicate(T.Key, T.Value)).Skip((pageIndex - 1) * pageSize).Take(pageSize);
 
 					foreach (var item in items.ToList())
 					{
@@ -673,7 +677,8 @@ namespace Drarinia.Client.Common.Base
 					var TheResult = table
 						.Forward(table.ToList()
 						.FirstOrDefault(T => predicate(T.Key, T.Value)).Key, true, table.ToList()
-						.LastOrDefault(T => predicate(T.Key, T.Value)).Key, false)
+						.LastOrDefault(T => predicate(T.Key, T.Value)).Key, true)
+						.Where(T => predicate(T.Key, T.Value))
 						.OrderBy(T => OrderBy(T.Value));
 
 					// pageIndex is 1-based. Page 1 starts at the first sorted row.
@@ -748,12 +753,15 @@ namespace Drarinia.Client.Common.Base
 		/// <returns></returns>
 		public static bool DeleteRow<TKey, TRecord>(string tableName, TKey item)
 		{
-			using (IStorageEngine engine = STSdb4.Database.STSdb.FromFile(DataBase, false))
+			lock (objlock)
 			{
-				var table = engine.OpenXTable<TKey, TRecord>(tableName);
-				table.Delete(item);
-				engine.Commit();
-				return true;
+				using (IStorageEngine engine = STSdb4.Database.STSdb.FromFile(DataBase, false))
+				{
+					var table = engine.OpenXTable<TKey, TRecord>(tableName);
+					table.Delete(item);
+					engine.Commit();
+					return true;
+				}
 			}
 		}
 
@@ -767,15 +775,18 @@ namespace Drarinia.Client.Common.Base
 		/// <returns></returns>
 		public static bool DeleteRows<TKey, TRecord>(string tableName, IEnumerable<TKey> Keys)
 		{
-			using (IStorageEngine engine = STSdb4.Database.STSdb.FromFile(DataBase, false))
+			lock (objlock)
 			{
-				var table = engine.OpenXTable<TKey, TRecord>(tableName);
-				Parallel.ForEach(Keys, item =>
+				using (IStorageEngine engine = STSdb4.Database.STSdb.FromFile(DataBase, false))
 				{
-					table.Delete(item);
-				});
-				engine.Commit();
-				return true;
+					var table = engine.OpenXTable<TKey, TRecord>(tableName);
+					Parallel.ForEach(Keys, item =>
+					{
+						table.Delete(item);
+					});
+					engine.Commit();
+					return true;
+				}
 			}
 		}
 
@@ -791,14 +802,17 @@ namespace Drarinia.Client.Common.Base
 		/// <returns></returns>
 		public static bool DeleteRowsRange<TKey, TRecord>(string tableName, TKey fromitem, TKey toitem)
 		{
-			using (IStorageEngine engine = STSdb4.Database.STSdb.FromFile(DataBase, false))
+			lock (objlock)
 			{
-				var table = engine.OpenXTable<TKey, TRecord>(tableName);
+				using (IStorageEngine engine = STSdb4.Database.STSdb.FromFile(DataBase, false))
+				{
+					var table = engine.OpenXTable<TKey, TRecord>(tableName);
 
-				//以键为区分删除
-				table.Delete(fromitem, toitem);
-				engine.Commit();
-				return true;
+					//以键为区分删除
+					table.Delete(fromitem, toitem);
+					engine.Commit();
+					return true;
+				}
 			}
 		}
 	}
