@@ -113,15 +113,15 @@ namespace Drarinia.Client.Common.Base
             string strData = null;
 
             // JSON bodies get the RequestData fields merged in. Query strings take only what
-            // GetQueryString accepts. A dataObj that is not a Dictionary<string, object> becomes
-            // null there and throws, outside the try below.
+            // GetQueryString accepts. A dataObj that is not a Dictionary<string, object> gives an
+            // empty query string.
             if (isJson)
             {
                 strData = GetjsonItem(dataObj, isClearPramater);
             }
             else
             {
-                strData = GetQueryString(dataObj as Dictionary<string, object>);
+                strData = GetQueryString(dataObj as Dictionary<string, object> ?? new Dictionary<string, object>());
             }
 
             try
@@ -942,14 +942,17 @@ namespace Drarinia.Client.Common.Base
             // The encoding is applied before the merge, so the appended RequestData text is not
             // passed through Encoding.
             string strEncoded = CharacterCAndUCode.Encoding(retStr, ignore);
-            int lastBraceIndex = strEncoded.LastIndexOf('}');
+            string strTrimmed = strEncoded.Trim();
+            bool isObject = strTrimmed.StartsWith("{") && strTrimmed.EndsWith("}");
+            bool isEmptyObject = isObject && strTrimmed.Substring(1, strTrimmed.Length - 2).Trim().Length == 0;
+            int lastBraceIndex = isObject ? strEncoded.LastIndexOf('}') : -1;
             // The last '}' becomes ',' so the RequestData members can follow. For example,
             // {"id":5} becomes {"id":5, and with RequestData {"k":"v"} the result is {"id":5,
-            // "k":"v"}. Text with no '}' is kept as it is.
-            string strFinal = lastBraceIndex >= 0 ? strEncoded.Substring(0, lastBraceIndex) + "," + strEncoded.Substring(lastBraceIndex + 1) : strEncoded; //去掉最后的}
-            if (!string.IsNullOrEmpty(strFinal))
+            // "k":"v"}. An empty object gets no ','. Text that is not a JSON object is kept as it is.
+            string strFinal = lastBraceIndex >= 0 ? strEncoded.Substring(0, lastBraceIndex) + (isEmptyObject ? "" : ",") + strEncoded.Substring(lastBraceIndex + 1) : strEncoded; //去掉最后的}
+            if (lastBraceIndex >= 0)
             {
-                // When RequestData is not set, a default instance is merged, so a non-empty body
+                // When RequestData is not set, a default instance is merged, so an object body
                 // always carries these fields.
                 RequestData rd = RequestData == null ? new RequestData() : RequestData;
                 // Every '{' is blanked, and the closing '}' of RequestData closes the merged
