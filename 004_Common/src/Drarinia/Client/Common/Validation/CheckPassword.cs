@@ -19,7 +19,7 @@ namespace Drarinia.Client.Common.Validation
                 return new ValidationResult(LanguageManager.Lang.StringCode_OldAndNewPasswordIsSame, new[] { ValidateName });
             }
 
-            if (model.OldPass.Length < 6 || model.OldPass.Length > 16)
+            if (string.IsNullOrEmpty(model.OldPass) || model.OldPass.Length < 6 || model.OldPass.Length > 16)
             {//老密码格式 6位~16位
                 return new ValidationResult(LanguageManager.Lang.StringCode_CheckPasswordLength, new[] { ValidateName });
             }
