@@ -381,6 +381,10 @@ namespace AlsaRa
                 {
                     Value = MinValue;
                 }
+                catch (OverflowException)
+                {
+                    tb.Text = MaxValue.ToString();
+                }
             }
         }
     }
