@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Windows;
 using System.Windows.Media;
@@ -175,7 +176,7 @@ namespace Drarinia.Client.Controls.AnimationHelper
         /// <summary>
         /// Each entry must read "value,seconds", for example "120,0.3" gives a frame reaching 120
         /// at 0.3 s; a missing comma throws IndexOutOfRangeException and non-numbers throw
-        /// FormatException. Parsing uses the current culture.
+        /// FormatException. Parsing uses the invariant culture.
         /// </summary>
         public static DoubleAnimationUsingKeyFrames BuildDoubleAnimationUsingKeyFrames(string PropertyPath, UIElement target, List<string> KeyValues)
         {
@@ -184,8 +185,8 @@ namespace Drarinia.Client.Controls.AnimationHelper
             DoubleAnimationUsingKeyFrames DoubleAnimationUsingKeyFrames = new DoubleAnimationUsingKeyFrames();
             var Cls = KeyValues.Select(T => new
             {
-                value = double.Parse(T.Split(',')[0]),
-                time = double.Parse(T.Split(',')[1])
+                value = double.Parse(T.Split(',')[0], CultureInfo.InvariantCulture),
+                time = double.Parse(T.Split(',')[1], CultureInfo.InvariantCulture)
             }).ToList();
             Cls.ForEach(value =>
             {
@@ -352,8 +353,8 @@ namespace Drarinia.Client.Controls.AnimationHelper
             string line_str3 = string.Format("y={0}x+{1}", K0, b0);
 
 
-            (Point p1, Point p2) p1 = gm(K1, b1, (sourceElement.Width / 2), fromPoint);//平行直线带入与圆进行求交，生成两个交点
-            (Point p1, Point p2) p3 = gm(K0, b0, (targetElement.Width / 2), toPoint);//平行直线带入与圆求交
+            (Point p1, Point p2) p1 = gm(K1, b1, (sourceElement.ActualWidth / 2), fromPoint);//平行直线带入与圆进行求交，生成两个交点
+            (Point p1, Point p2) p3 = gm(K0, b0, (targetElement.ActualWidth / 2), toPoint);//平行直线带入与圆求交
 
 
             // Midpoint of the two intersection points becomes the new centre to move between.
@@ -363,14 +364,14 @@ namespace Drarinia.Client.Controls.AnimationHelper
             // top-left corner.
             Point _fromPoint = new Point()
             {
-                X = fromPoint.X - (sourceElement.Width / 2),
-                Y = fromPoint.Y - (sourceElement.Height / 2)
+                X = fromPoint.X - (sourceElement.ActualWidth / 2),
+                Y = fromPoint.Y - (sourceElement.ActualHeight / 2)
             };
 
             PathGeometry pathGeometry = gn(_fromPoint, new Point()
             {
-                X = toPoint.X - (sourceElement.Width / 2),
-                Y = toPoint.Y - (sourceElement.Height / 2)
+                X = toPoint.X - (sourceElement.ActualWidth / 2),
+                Y = toPoint.Y - (sourceElement.ActualHeight / 2)
             }, Brushes.Red);//这样画的路径就是一条平行移动的路径了,最后当移动到目标位置的时候就是一种旋转到平行的旋转角度了
 
             // The render transform must be a TransformGroup holding a TranslateTransform;
