@@ -53,7 +53,7 @@ namespace Drarinia.Client.Controls.Base
 					Dt = null;
 				}
 			}
-			else
+			else if (!(this.DataContext as ViewModelBase).IsTranslating)
 			{
 				var Dt = this.DataContext as ViewModelBase;
 				var Props = Dt.GetType().GetProperties();
