@@ -307,6 +307,10 @@ namespace Drarinia.Client.Controls.Behaviors
                         start = liteSegment.Point;
                     }
                 }
+                if (figure.IsClosed)
+                {
+                    proximateLength += gc(start, figure.StartPoint);
+                }
             }
             return proximateLength;
         }
