@@ -163,17 +163,17 @@ namespace Drarinia.Client.Controls.Behaviors
                 monitorInfo.cbSize = Marshal.SizeOf(monitorInfo);
                 GetMonitorInfo(monitor, ref monitorInfo);
 
-                // TransformFromDevice converts device pixels to WPF units. At 150% scaling a work
-                // area of 1920x1040 pixels becomes 1280x693.
-                var transformToDevice = hwndSource.CompositionTarget.TransformFromDevice;
+                // TransformToDevice converts WPF units to device pixels. MINMAXINFO is in device
+                // pixels, as is the work area.
+                var transformToDevice = hwndSource.CompositionTarget.TransformToDevice;
 
                 // Only the width and height of the work area are used. The maximised position is
                 // fixed at 0,0.
-                var pnt = transformToDevice.Transform(new Point(
+                var pnt = new Point(
                     monitorInfo.rcWork.Right - monitorInfo.rcWork.Left,
-                    monitorInfo.rcWork.Bottom - monitorInfo.rcWork.Top));
+                    monitorInfo.rcWork.Bottom - monitorInfo.rcWork.Top);
 
-                // The window's minimum size is passed through the same transform and used as the
+                // The window's minimum size is converted to device pixels and used as the
                 // minimum drag size.
                 var pntMinTrackSize = transformToDevice.Transform(new Point(AssociatedObject.MinWidth, AssociatedObject.MinHeight));
 
