@@ -22,10 +22,8 @@ namespace Drarinia.Client.Controls.Behaviors
         {
             base.OnAttached();
             AssociatedObject.Loaded += AssociatedObject_Loaded;
-            // The model is captured once, here. A DataContext set after attaching is not seen by
-            // the text-change path, while the size and focus paths read DataContext fresh on each
-            // event.
-            var model = (AssociatedObject.DataContext as MFModel);
+            // The text-change, size and focus paths read DataContext fresh on each event, so a
+            // DataContext set after attaching is seen.
 
             // Text changes are throttled to 200 ms of quiet and repeats of the same text are
             // dropped. Results are marshalled back to the captured context, because Throttle fires
@@ -37,7 +35,7 @@ namespace Drarinia.Client.Controls.Behaviors
             .ObserveOn(SynchronizationContext.Current)
             .Subscribe(token =>
             {
-                SetCenter(model);
+                SetCenter(AssociatedObject.DataContext as MFModel);
             });
 
             // Resizing can rewrap the text without changing it, so there is no
