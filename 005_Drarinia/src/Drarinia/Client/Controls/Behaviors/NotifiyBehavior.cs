@@ -257,9 +257,9 @@ namespace Drarinia.Client.Controls.Behaviors
             new PropertyMetadata("",
     new PropertyChangedCallback((send, e) =>
     {
-        // notifyIcon is created in OnAttached. A Text set in XAML before attaching would reach a
-        // null icon here, so OnAttached copies Text over again.
-        if (e.NewValue != null)
+        // notifyIcon is created in OnAttached. A Text set in XAML before attaching finds a null
+        // icon here and is skipped, so OnAttached copies Text over again.
+        if (e.NewValue != null && (send as NotifiyBehavior).notifyIcon != null)
         {
             (send as NotifiyBehavior).notifyIcon.Text = e.NewValue.ToString();
         }
