@@ -232,9 +232,18 @@ namespace Drarinia.Client.Controls.Behaviors
 						}
 						else
 						{
-							// Unlike the Border and Panel branches, a load failure here is not
+							// As in the Border and Panel branches, a load failure here is
 							// caught.
-							IB.ImageSource = new BitmapImage(new Uri(CacheService.Current.ImagePath, UriKind.RelativeOrAbsolute));
+							try
+							{
+								IB.ImageSource = new BitmapImage(new Uri(CacheService.Current.ImagePath, UriKind.RelativeOrAbsolute));
+							}
+							catch (Exception ex)
+							{
+								IB.ImageSource = new BitmapImage(new Uri("pack://application:,,,/Drarinia.Client.Common;component/Images/Common/timg.jpg", UriKind.RelativeOrAbsolute));
+								Log.Error(ex.Message, ex);
+								MessageBase.Info("背景图片未找到！", null, MessageType.Info);
+							}
 						}
 					}
 					PUC.Background = IB;
