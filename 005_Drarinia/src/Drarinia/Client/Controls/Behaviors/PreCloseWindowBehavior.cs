@@ -25,10 +25,10 @@ namespace Drarinia.Client.Controls.Behaviors
         {
             base.OnAttached();
 
-            // The window is dereferenced on the next line before the null check, so the element
-            // must already be inside a window.
+            // The window may be null when the element is not yet inside a window.
             ownerWindow = Window.GetWindow(AssociatedObject);
-            ownerWindow.WindowStartupLocation = WindowStartupLocation.CenterScreen;
+            if (ownerWindow != null)
+                ownerWindow.WindowStartupLocation = WindowStartupLocation.CenterScreen;
 
             if (ownerWindow != null)
             {
@@ -37,21 +37,24 @@ namespace Drarinia.Client.Controls.Behaviors
             }
 
             canCloseOwnerWindow = false;
-            ownerWindow.Loaded += OwnerWindow_Loaded;
+            if (ownerWindow != null)
+                ownerWindow.Loaded += OwnerWindow_Loaded;
         }
 
         private void OwnerWindow_Loaded(object sender, RoutedEventArgs e)
         {
-            // LoadedStoryboard must be set, since Completed is reached before the null-conditional
-            // Begin. The empty handler is removed again right after Begin returns, so it never
+            // LoadedStoryboard may be unset, so Completed is only touched when it is set.
+            // The empty handler is removed again right after Begin returns, so it never
             // sees Completed.
-            LoadedStoryboard.Completed += LoadedStoryboard_Completed;
+            if (LoadedStoryboard != null)
+                LoadedStoryboard.Completed += LoadedStoryboard_Completed;
             LoadedStoryboard?.Begin(AssociatedObject);
             if (CacheService.Current != null)
             {
                 HandleMessageToLoaded();
             }
-            LoadedStoryboard.Completed -= LoadedStoryboard_Completed;
+            if (LoadedStoryboard != null)
+                LoadedStoryboard.Completed -= LoadedStoryboard_Completed;
             ownerWindow.Activate();
             CommandManager.InvalidateRequerySuggested();
         }
@@ -127,9 +130,9 @@ namespace Drarinia.Client.Controls.Behaviors
         void OwnerWindow_Closing(object sender, CancelEventArgs e)
         {
             if (CacheService.Current == null) return;
-            // When IsZero is set, the window closes at once with no animation, and the view model
-            // actions run here.
-            if (CacheService.Current.IsZero)
+            // When IsZero is set, or no close Storyboard is set, the window closes at once with
+            // no animation, and the view model actions run here.
+            if (CacheService.Current.IsZero || Storyboard == null)
             {
                 var messageViewModel = ownerWindow.DataContext as MessageViewModel;
                 if (messageViewModel != null)
@@ -142,8 +145,8 @@ namespace Drarinia.Client.Controls.Behaviors
             else
             {
                 // The first close is cancelled and the Storyboard is started. Its completion sets
-                // canCloseOwnerWindow and calls Close again, and that second call passes. If
-                // Storyboard is null, the close is cancelled with no way to finish.
+                // canCloseOwnerWindow and calls Close again, and that second call passes. With
+                // no Storyboard, the branch above closes the window at once.
                 if (!canCloseOwnerWindow)
                 {
                     e.Cancel = true;
@@ -151,6 +154,7 @@ namespace Drarinia.Client.Controls.Behaviors
 
                     if (Storyboard != null)
                     {
+                        Storyboard.Completed -= Storyboard_Completed;
                         Storyboard.Completed += Storyboard_Completed;
                     }
 
