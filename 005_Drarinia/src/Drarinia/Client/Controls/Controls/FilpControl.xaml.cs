@@ -177,6 +177,8 @@ namespace Drarinia.Client.Controls.Controls
                 this.Children.Add(backWarpper);
                 // Added last so the 3D view draws above both wrappers while it is visible.
                 this.Children.Add(viewport);
+                // A back side set before Loaded is applied once the wrappers exist.
+                if (FilpType == FilpType.ToBack) Filp(FilpType.ToBack);
             }
 
         }
