@@ -116,7 +116,7 @@ namespace Drarinia.Client.Controls.Controls
                     }
                 }
             }
-            IT2.Visibility = Visibility.Collapsed;
+            TB.Visibility = Visibility.Collapsed;
             TEXT.Visibility = Visibility.Visible;
         }
         bool isprevireupdown = false;
@@ -150,6 +150,10 @@ namespace Drarinia.Client.Controls.Controls
                 model = IT2.SelectedItem as MenuInfoVModel;
                 if (null != model)
                 {
+                    if (TB.Text != model.Name)
+                    {
+                        isprevireupdown = true;
+                    }
                     TB.Text = TEXT.Text = model.Name;
                     // Caret goes to the end so further typing appends to the chosen name.
                     TB.SelectionStart = TB.Text.Length;
