@@ -68,8 +68,8 @@ namespace Drarinia.Client.Controls.View
             Model.ModelType = item.Type;
             if (Model.ModelType == FolderBrowserModelType.Computer)
             {
-                // The Computer node has no file system path, so a display label is used instead.
-                Model.Path = LanguageManager.Lang.StringCode_DeskTop;
+                // The Computer node has no file system path, so the "计算机" marker is used instead.
+                Model.Path = "计算机";
                 //拿到本机驱动器列表
                 DriveInfo[] drives = DriveInfo.GetDrives();
             }
