@@ -102,9 +102,9 @@ namespace TortaTec.View
             {
                 Results = OnlyOfficeFiles ? new ObservableCollection<BrowserModel>(vm.ResultOfficeFiles)
     : new ObservableCollection<BrowserModel>(vm.ResultModelS);
-                // TmpResults is copied from Results, so while OnlyOfficeFiles is true it holds the
-                // office list, not ResultModelS.
-                TmpResults = (Results.ToList()).DeepCopy();
+                // TmpResults is copied from ResultModelS, so it holds the full list whatever
+                // OnlyOfficeFiles is.
+                TmpResults = (vm.ResultModelS.ToList()).DeepCopy();
                 TmpOfficeResults = vm.ResultOfficeFiles.DeepCopy();
             }
         }
