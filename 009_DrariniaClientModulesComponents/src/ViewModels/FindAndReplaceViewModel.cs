@@ -49,9 +49,10 @@ namespace Drarinia.Client.Modules.Components.ViewModels
 
             ReplaceCommand = new RelayCommand(() =>
             {
-                // Replace only refreshes FindText in the cache; the replacement text is taken from
-                // whatever ReplaceAll last stored there, so it may still be null or out of date.
+                // Both values go into the cache before the notify, because listeners read them
+                // from the cache rather than from this view model.
                 CacheService.Current.FindText = FindText;
+                CacheService.Current.ReplaceText = ReplaceText;
                 Common.Base.MessageBase.Notify("ReplaceVirtual", "");
             });
             ReplaceAllCommand = new RelayCommand(() =>
