@@ -325,11 +325,14 @@ namespace Drarinia.Client.Modules.Components.Views
             Storyboard.SetTargetProperty(moveY, new PropertyPath(moveyPath));
             Storyboard.SetTarget(moveY, ellipse);
             storyboard.Children.Add(moveY);
-            // Each finished hop starts another, so the flag keeps moving for as long as the
-            // control exists.
+            // Each finished hop starts another, so the flag keeps moving for as long as it
+            // stays in root.
             storyboard.Completed += (sender, e) =>
             {
-                SetMoveAnimation(ellipse);
+                if (root.Children.Contains(ellipse))
+                {
+                    SetMoveAnimation(ellipse);
+                }
             };
 
             storyboard.Begin(ellipse);
