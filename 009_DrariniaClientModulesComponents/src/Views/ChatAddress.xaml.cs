@@ -13,7 +13,7 @@ namespace Drarinia.Client.Modules.Components.Views
     /// </summary>
     public partial class ChatAddress : UserControl
     {
-        IDisposable counter;
+        IDisposable counter, watcher;
 
         public ChatAddress()
         {
@@ -27,6 +27,7 @@ namespace Drarinia.Client.Modules.Components.Views
             // Stops a running countdown so its ticks no longer touch the view model after the view
             // is unloaded.
             counter?.Dispose();
+            watcher?.Dispose();
 
             var ViewModel = DataContext as ChatAddressViewModel;
             ViewModel.IsLoadedReady = false;
@@ -37,7 +38,8 @@ namespace Drarinia.Client.Modules.Components.Views
             var ViewModel = DataContext as ChatAddressViewModel;
             ViewModel.IsLoadedReady = true;
 
-            Observable
+            watcher?.Dispose();
+            watcher = Observable
                 .FromEventPattern<PropertyChangedEventArgs>(ViewModel, "PropertyChanged")
                 .Where(f => f.EventArgs.PropertyName == "CantRefrensh")
                 .Select(_ => ViewModel.CantRefrensh)
