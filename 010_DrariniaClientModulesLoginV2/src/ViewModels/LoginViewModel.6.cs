@@ -40,7 +40,7 @@ namespace Drarinia.Client.Modules.LoginV2.ViewModels
                 t => sys = t.GetViewModel<MenuInfoVModel>(m => m.Name == MenusName.SystemName),
                 t => help = t.GetViewModel<MenuInfoVModel>(m=>m.Name==MenusName.HelpName),
                 t => hide = t.GetViewModel<MenuInfoVModel>(m=>m.Name==MenusName.HideName),
-                t => doublelang = t.GetViewModel<MenuInfoVModel>(), 
+                t => doublelang = t.GetViewModel<MenuInfoVModel>(m=>m.Items!=null&&m.Items.Any(i=>i.Name==MenusName.DoubleLangClose)), 
                 t => exit = t.GetViewModel<MenuInfoVModel>(m=>m.Name==MenusName.ExitName)
             });
             // Only the language submenu's Items is checked for null here; the other menu models
