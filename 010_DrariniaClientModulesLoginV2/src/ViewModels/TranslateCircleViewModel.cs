@@ -127,7 +127,7 @@ namespace Drarinia.Client.Modules.LoginV2.ViewModels
             {
                 IsStartTrans = false;
                 IsHasFile = true;
-                UIModel = new UILogedMenuModel { FileType = (TransFileType)obj };
+                UIModel = obj is TransFileType fileType ? new UILogedMenuModel { FileType = fileType } : new UILogedMenuModel();
             });
 
             ToMenuCommand = new RelayCommand(() =>
@@ -202,12 +202,17 @@ namespace Drarinia.Client.Modules.LoginV2.ViewModels
                      bool isok = false;
                      // Matches the detected language to a flag entry by its language code string.
                      var DetectedLang = CacheService.Current.AllFlags.Where<FlagInfoVModel>(t => t.LangCode == exception.Detail.DetectedLanguageType.ToString()).FirstOrDefault();
-                     Log.Info("DetectedLang.LangCode->" + DetectedLang.LangCode);
+                     Log.Info("DetectedLang.LangCode->" + DetectedLang?.LangCode);
+                     var detectedName = exception.Detail.DetectedLanguageType.ToString();
                      // The localized name is read by reflection from the LangUnit property
                      // StringFlags_<CODE>. For code "en" that is StringFlags_EN, so every
                      // detectable code needs such a property.
-                     DetectedLang.Name = typeof(LangUnit).GetProperties().Where(T => T.Name == $"StringFlags_{DetectedLang.LangCode.ToUpper()}").FirstOrDefault().GetValue(LanguageManager.Lang).ToString();
-                     MessageBase.Confirm($"{LanguageManager.Lang.StringMsg_CheckTranslateLangResult}{DetectedLang.Name}\r\n{LanguageManager.Lang.StringMsg_CheckTranslateLangNot}", async () =>
+                     if (DetectedLang != null)
+                     {
+                         DetectedLang.Name = typeof(LangUnit).GetProperties().Where(T => T.Name == $"StringFlags_{DetectedLang.LangCode.ToUpper()}").FirstOrDefault().GetValue(LanguageManager.Lang).ToString();
+                         detectedName = DetectedLang.Name;
+                     }
+                     MessageBase.Confirm($"{LanguageManager.Lang.StringMsg_CheckTranslateLangResult}{detectedName}\r\n{LanguageManager.Lang.StringMsg_CheckTranslateLangNot}", async () =>
                       {
                           isok = true;
                           var aTargetPath = await TransAgain(sourcePath, sourceLang, targetLang, TranslateProgress, dir, targetPath);
