@@ -12,6 +12,11 @@ namespace Drarinia.Client.Modules.LoginV2.Views
         protected override void OnAttached()
         {
             base.OnAttached();
+            var theTr = AssociatedObject.Transition as RotateTransition;
+            if (theTr != null)
+            {
+                theTr.Direction = RotateDirection;
+            }
 
         }
         public RotateDirection RotateDirection
