@@ -404,14 +404,17 @@ namespace Drarinia.Client.Modules.LoginV2.Views
             HandleMenusVar();
         }
         /// <summary>
-        /// Flags the presenter's UILogedMenuModel as entered from the menu. This throws if the
+        /// Flags the presenter's UILogedMenuModel as entered from the menu. This does nothing if the
         /// content is not that type.
         /// </summary>
         void HandleMenusVar()
         {
             var transitionPresenter = TpBehaviour.TransitionPresenter as TransitionPresenter;
             var logedMenuModel = transitionPresenter.Content as UILogedMenuModel;
-            logedMenuModel.FromMenu = true;
+            if (logedMenuModel != null)
+            {
+                logedMenuModel.FromMenu = true;
+            }
         }
 
         private void Grid_Loaded(object sender, RoutedEventArgs e)
