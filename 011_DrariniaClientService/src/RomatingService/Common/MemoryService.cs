@@ -106,17 +106,16 @@ namespace Drarinia.Client.Service.RomatingService.Common
                         foreach (TB_MemoryGroup mlang in mlangList)
                         {
                             // Find returns null when a language number is not in _languangList,
-                            // and then .Name throws. This means every group's languages must
-                            // already be loaded.
-                            string src = _languangList.Find(o => o.No == mlang.SrcLangNo).Name;
-                            string tgt = _languangList.Find(o => o.No == mlang.TgtLangNo).Name;
+                            // and then the name is null and is not added to LanguageList.
+                            string src = _languangList.Find(o => o.No == mlang.SrcLangNo)?.Name;
+                            string tgt = _languangList.Find(o => o.No == mlang.TgtLangNo)?.Name;
 
                             // LanguageList holds each language name once, even when it appears in
                             // several source/target pairs. Language keeps every pair in order.
-                            if (!item.Memory.LanguageList.Contains(src))
+                            if (src != null && !item.Memory.LanguageList.Contains(src))
                                 item.Memory.LanguageList.Add(src);
 
-                            if (!item.Memory.LanguageList.Contains(tgt))
+                            if (tgt != null && !item.Memory.LanguageList.Contains(tgt))
                                 item.Memory.LanguageList.Add(tgt);
 
                             item.Memory.Language.Add(new MemoryLanguage() { SrcLangNo = mlang.SrcLangNo, TgtLangNo = mlang.TgtLangNo });
@@ -126,9 +125,9 @@ namespace Drarinia.Client.Service.RomatingService.Common
                     // Only one of com_src and com_tgt is set, and the source filter wins when both
                     // are given.
                     if (memorySearch.SrcLang != 0)
-                        item.Memory.com_src = _languangList.Find(o => o.No == memorySearch.SrcLang).Name;
+                        item.Memory.com_src = _languangList.Find(o => o.No == memorySearch.SrcLang)?.Name;
                     else if (memorySearch.TgtLangs != 0)
-                        item.Memory.com_tgt = _languangList.Find(o => o.No == memorySearch.TgtLangs).Name;
+                        item.Memory.com_tgt = _languangList.Find(o => o.No == memorySearch.TgtLangs)?.Name;
                     else if (item.Memory.MeName.Equals("默认记忆库"))
                     { }
                 }
@@ -153,26 +152,27 @@ namespace Drarinia.Client.Service.RomatingService.Common
                 string code = domain.Substring(0, 5).PadRight(15, '0');
 
                 // A code that equals its own padded parent is a first-level domain. Its name comes
-                // straight from _domain1, which throws if GetDomain1 has not filled that key.
+                // straight from _domain1, and is left uncached if GetDomain1 has not filled that key.
                 if (code.Equals(domain))
                 {
-                    _domain[domain] = _domain1[domain];
+                    if (_domain1.ContainsKey(domain))
+                        _domain[domain] = _domain1[domain];
                 }
                 else
                 {
                     // For a second-level code, every sibling under the same parent is cached at
-                    // once, as "parent > child". The lookup below still throws if the code is not
-                    // among them.
+                    // once, as "parent > child". A code not among them reads as unknown below.
                     Dictionary<string, string> domain2 = GetDomain2(code);
 
-                    foreach (KeyValuePair<string, string> item in domain2)
-                    {
-                        _domain[item.Key] = _domain1[code] + " > " + item.Value;
-                    }
+                    if (_domain1.ContainsKey(code))
+                        foreach (KeyValuePair<string, string> item in domain2)
+                        {
+                            _domain[item.Key] = _domain1[code] + " > " + item.Value;
+                        }
                 }
             }
 
-            return _domain[domain];
+            return _domain.ContainsKey(domain) ? _domain[domain] : "未知";
         }
 
         //获取一级领域
