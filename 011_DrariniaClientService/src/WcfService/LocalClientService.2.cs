@@ -123,7 +123,8 @@ namespace Drarinia.Client.Service.WcfService
         {
             return Task.Run(() =>
             {
-                STSHelper.AddRow<Guid, Guid>($"MemoryLibs_{CacheService.Current.User.UserName}", new KeyValuePair<Guid, Guid>(domainId, domainId));
+                var memoryLib = new MemoryLib { Id = domainId };
+                STSHelper.AddRow<Guid, MemoryLib>($"MemoryLibs_{CacheService.Current.User.UserName}", new KeyValuePair<Guid, MemoryLib>(memoryLib.Id, memoryLib));
             });
         }
 
@@ -147,7 +148,7 @@ namespace Drarinia.Client.Service.WcfService
         {
             return Task.Run(() =>
             {
-                STSHelper.DeleteRow<Guid, Guid>($"MemoryLibs_{CacheService.Current.User.UserName}", memoryLibId);
+                STSHelper.DeleteRow<Guid, MemoryLib>($"MemoryLibs_{CacheService.Current.User.UserName}", memoryLibId);
             });
         }
 
