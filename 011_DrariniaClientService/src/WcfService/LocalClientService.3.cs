@@ -70,10 +70,10 @@ namespace Drarinia.Client.Service.WcfService
 
             if (CountryBase.CountryRegion == CountryRegion.Norway)
             {
-                // Both lookups assume "ko" and "en" survived the edition filter above; if either
-                // is absent, DeepCopy is called on a null result.
-                var Ko = rets.FirstOrDefault(T => T.LangCode == "ko").DeepCopy();
-                var En = rets.FirstOrDefault(T => T.LangCode == "en").DeepCopy();
+                // Either lookup yields null when "ko" or "en" did not survive the edition filter
+                // above; a missing flag is simply not moved.
+                var Ko = rets.FirstOrDefault(T => T.LangCode == "ko")?.DeepCopy();
+                var En = rets.FirstOrDefault(T => T.LangCode == "en")?.DeepCopy();
 
                 // The originals are removed so the copies inserted below are not duplicates in the
                 // list.
@@ -82,8 +82,8 @@ namespace Drarinia.Client.Service.WcfService
 
                 // Inserting English first and then Korean at index 0 leaves the order Korean,
                 // English, then the rest.
-                rets.Insert(0, En);
-                rets.Insert(0, Ko);
+                if (En != null) rets.Insert(0, En);
+                if (Ko != null) rets.Insert(0, Ko);
             }
 
 
