@@ -125,10 +125,8 @@ namespace Drarinia.Client.Service.WcfService
                         if (result)
                         {
                             userInfo = STSHelper.FindRecord<string, EntityModels.Login.ExtendInfo>("ExtendInfos", (y, k) => y == userName);
-                            // Returns the first value in the dictionary. When the record already
-                            // held other domain types, that can be an earlier entry instead of the
-                            // one just added for dtype.
-                            return userInfo.DVersionToGuids.Values.ToList()[0];
+                            // Returns the value stored for dtype, the entry just added.
+                            return userInfo.DVersionToGuids[dtype.ToString()];
                         }
                         else
                         {
