@@ -454,6 +454,7 @@ namespace Drarinia.Core.ClientService.Client
                 // The name comes from the server, so CombineInDir rejects paths outside tgtDir;
                 // GetNotExistFilePath then avoids overwriting an existing file.
                 string tgt = CombineInDir(tgtDir, tgtFileName).GetNotExistFilePath();
+                Directory.CreateDirectory(Path.GetDirectoryName(tgt));
                 File.Copy(tgtTempFullName, tgt);
                 return tgt;
             }
