@@ -31,7 +31,7 @@ namespace Drarinia.Client.Common
         /// <summary>
         /// Repeats the request, each pass seeded with default(T). A null value raises the mask, and
         /// the first non-null value goes to onSuccess after the subscription is disposed.
-        /// Cancellation is only noticed when a value arrives, and IsCancel is left set here.
+        /// Cancellation is only noticed when a value arrives, and IsCancel is then reset.
         /// </summary>
         public static void ExecuteRequest2<T>(this ViewModelBase viewModel,
             IObservable<T> requestObservable, Action<T> onSuccess,
@@ -40,9 +40,10 @@ namespace Drarinia.Client.Common
             var composite = new CompositeDisposable();
             var newrequestObservable = requestObservable.StartWith(default(T));
             IDisposable result = null;
-            // Observable.Repeat resubscribes after each completion, so the request is sent again
-            // until a non-null value disposes `result`.
-            result = Observable.Repeat(requestObservable.StartWith(default(T))).ObserveOn(Application.Current.Dispatcher).Subscribe(respondData =>
+            // Observable.DoWhile resubscribes after each completion, so the request is sent again
+            // until a non-null value arrives.
+            bool answered = false;
+            result = Observable.DoWhile(requestObservable.Select(r => { if (r != null) answered = true; return Tuple.Create(true, r); }).StartWith(Tuple.Create(false, default(T))), () => !answered).ObserveOn(Application.Current.Dispatcher).Subscribe(respondData =>
             {
                 if (viewModel.IsCancel)
                 {
@@ -51,6 +52,7 @@ namespace Drarinia.Client.Common
                     viewModel.IsShowWaiting = false;
                     MessageBox.Show("操作已取消！");
                     System.Console.WriteLine("IsCancel");
+                    viewModel.IsCancel = false;
                     return;
                 }
                 try
@@ -58,18 +60,18 @@ namespace Drarinia.Client.Common
                     System.Console.WriteLine("Subscribe");
                     // Null is the StartWith seed or a null reply; it only turns the mask on and
                     // waits for the next pass.
-                    if (respondData == null)
+                    if (!respondData.Item1 || respondData.Item2 == null)
                     {
                         System.Console.WriteLine("viewModel.IsShowWaiting = true;");
                         viewModel.IsShowWaiting = true;
                         return;
                     }
-                    // Disposing before onSuccess stops Repeat from resubscribing, so onSuccess
+                    // Disposing before onSuccess ends the subscription, so onSuccess
                     // runs once.
                     if (result != null)
                         result.Dispose();
                     System.Console.WriteLine("onSuccess");
-                    onSuccess(respondData);
+                    onSuccess(respondData.Item2);
                     viewModel.IsShowWaiting = false;
                 }
                 catch (Exception exception)
