@@ -116,12 +116,12 @@ namespace Drarinia.Client.Common
 				new d<bool>(false));
 			// CombineLatest fires on each timer value and on the response. A non-null response
 			// always wins over the timer flag, so the overlay stays off once a result exists.
-			IObservable<h<bool, T>> observable =
-				times.CombineLatest(requestObservable.StartWith(default(T)),
+			IObservable<h<bool, Tuple<bool, T>>> observable =
+				times.CombineLatest(requestObservable.Select(r => Tuple.Create(r != null, r)).StartWith(Tuple.Create(false, default(T))),
 				(time, request) =>
 				{
 					Console.WriteLine("request");
-					return request != null ? new h<bool, T>(false, request) : new h<bool, T>(time.IsShowWaitingForm, request);
+					return request.Item1 ? new h<bool, Tuple<bool, T>>(false, request) : new h<bool, Tuple<bool, T>>(time.IsShowWaitingForm, request);
 				});
 			IDisposable disposable = null;
 			// ObserveOn runs every callback on the dispatcher, so onSuccess and onError may set
@@ -143,12 +143,12 @@ namespace Drarinia.Client.Common
 						return;
 					}
 
-					if (respondData.IsShowWaitingForm && respondData.Result == null)
+					if (respondData.IsShowWaitingForm && !respondData.Result.Item1)
 					{
 						Console.WriteLine("viewModel.IsShowWaiting = true;");
 						viewModel.IsShowWaiting = true;
 					}
-					else if (respondData.Result != null)
+					else if (respondData.Result.Item1)
 					{
 						// Disposing first stops a later timer tick from combining with the same
 						// result and calling onSuccess a second time.
@@ -157,7 +157,7 @@ namespace Drarinia.Client.Common
 							disposable.Dispose();
 						}
 						Console.WriteLine("onSuccess");
-						onSuccess(respondData.Result);
+						onSuccess(respondData.Result.Item2);
 						viewModel.IsShowWaiting = false;
 					}
 				}
