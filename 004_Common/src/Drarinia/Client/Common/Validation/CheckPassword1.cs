@@ -25,7 +25,7 @@ namespace Drarinia.Client.Common.Validation
         /// </summary>
         internal static ValidationResult CheckForm(string password, string validateName)
         {
-            if (password.Length < 6 || password.Length > 16)
+            if (string.IsNullOrEmpty(password) || password.Length < 6 || password.Length > 16)
                 return new ValidationResult(LanguageManager.Lang.StringCode_CheckPasswordLength, new[] { validateName });
             if (!Regex.IsMatch(password, @"^[0-9a-zA-Z~!@#$%^&*()_+=?<>]*[a-zA-Z][0-9a-zA-Z~!@#$%^&*()_+=?<>]*$"))
                 return new ValidationResult(string.Format("{0}~!@#$%^&*()_+=?<>", LanguageManager.Lang.StringCode_CheckPasswordRule), new[] { validateName });
