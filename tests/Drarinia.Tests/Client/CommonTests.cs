@@ -49,6 +49,17 @@ namespace Drarinia.Tests.Client
         }
 
         [Fact]
+        public void FindRecords_TakesTheMatchingKeyRangeOrEveryRowWithoutAPredicate()
+        {
+            STSHelper.AddRows("Numbers", Enumerable.Range(1, 9).Select(i => new KeyValuePair<int, string>(i, "n" + i)));
+
+            Assert.Equal(new[] { "n4", "n5", "n6" }, STSHelper.FindRecords<int, string>("Numbers", (k, v) => k >= 4 && k <= 6));
+            Assert.Equal(9, STSHelper.FindRecords<int, string>("Numbers").Count());
+            Assert.Equal(9, STSHelper.FindAllRecords<int, string>("Numbers").Count());
+            Assert.Equal(new[] { "n2", "n4" }, STSHelper.FindRecordsPage<int, string>("Numbers", 1, 2, (k, v) => k % 2 == 0));
+        }
+
+        [Fact]
         public void SaveRecord_IsReadBackUnderItsKey()
         {
             STSHelper.SaveRecord("FileTypeVModels", new List<string> { "docx", "pdf" });

@@ -74,16 +74,20 @@ namespace Drarinia.Tests.Client
         }
 
         [Fact]
-        public void FindAndReplace_ReplaceAllHandsBothTextsToTheEditor()
+        public void FindAndReplace_ReplaceAndReplaceAllHandBothTextsToTheEditor()
         {
             var owner = new ViewModelBase();
             (string, string) seen = default;
             MessageReceiver.MessageReceive(owner, "ReplaceAllVirtual", o => seen = (CacheService.Current.FindText, CacheService.Current.ReplaceText));
+            MessageReceiver.MessageReceive(owner, "ReplaceVirtual", o => seen = (CacheService.Current.FindText, CacheService.Current.ReplaceText));
             var vm = new FindAndReplaceViewModel { FindText = "cat", ReplaceText = "dog" };
 
             vm.ReplaceAllCommand.Execute(null);
-
             Assert.Equal(("cat", "dog"), seen);
+
+            vm.ReplaceText = "cow";
+            vm.ReplaceCommand.Execute(null);
+            Assert.Equal(("cat", "cow"), seen);
         }
     }
 

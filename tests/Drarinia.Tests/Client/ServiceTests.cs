@@ -47,6 +47,19 @@ namespace Drarinia.Tests.Client
         }
 
         [Fact]
+        public async Task DomainVersion_OfAnotherEditionIsTheDefaultStoredForIt()
+        {
+            Guid financial = Guid.NewGuid(), firstDomain = Guid.NewGuid();
+            var extendInfo = new ExtendInfo();
+            extendInfo.DVersionToGuids.Add(DomainType.Financial.ToString(), financial);
+            await _service.UpdateAppointUserDomainVersions("alice", extendInfo);
+            CacheService.Current.AllDomains = new List<Domain> { new Domain { Id = firstDomain } };
+
+            Assert.Equal(firstDomain, await _service.GetUserDomainVersion("alice", DomainType.LegalContract));
+            Assert.Equal(financial, await _service.GetUserDomainVersion("alice", DomainType.Financial));
+        }
+
+        [Fact]
         public async Task Flags_ChosenAsSourceAndTarget_AreTheTranslatePair()
         {
             await _service.SaveUserFlags(new List<FlagInfo>
