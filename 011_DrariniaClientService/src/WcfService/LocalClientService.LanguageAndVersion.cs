@@ -76,7 +76,7 @@ namespace Drarinia.Client.Service.WcfService
         }
 #if ESON_FILE_TYPES
         // The ESON variant of the file-type list, over a SQLite table that nothing creates; the list
-        // of LocalClientService.5.cs is built in its place.
+        // of LocalClientService.Menus.cs is built in its place.
         /// <summary>
         /// 设置文件类型
         /// </summary>
