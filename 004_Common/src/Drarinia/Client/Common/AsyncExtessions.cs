@@ -112,16 +112,16 @@ namespace Drarinia.Client.Common
 		{
 			// Emits false at once and true after waitingShowWindowTime. The overlay is asked for
 			// only if the request is still pending at 0.1 s.
-			IObservable<d<bool>> times = Observable.StartWith(Observable.Select(Observable.Timer(waitingShowWindowTime), c => new d<bool>(true)),
-				new d<bool>(false));
+			IObservable<WaitingFormState<bool>> times = Observable.StartWith(Observable.Select(Observable.Timer(waitingShowWindowTime), c => new WaitingFormState<bool>(true)),
+				new WaitingFormState<bool>(false));
 			// CombineLatest fires on each timer value and on the response. A non-null response
 			// always wins over the timer flag, so the overlay stays off once a result exists.
-			IObservable<h<bool, Tuple<bool, T>>> observable =
+			IObservable<WaitingFormResult<bool, Tuple<bool, T>>> observable =
 				times.CombineLatest(requestObservable.Select(r => Tuple.Create(r != null, r)).StartWith(Tuple.Create(false, default(T))),
 				(time, request) =>
 				{
 					Console.WriteLine("request");
-					return request.Item1 ? new h<bool, Tuple<bool, T>>(false, request) : new h<bool, Tuple<bool, T>>(time.IsShowWaitingForm, request);
+					return request.Item1 ? new WaitingFormResult<bool, Tuple<bool, T>>(false, request) : new WaitingFormResult<bool, Tuple<bool, T>>(time.IsShowWaitingForm, request);
 				});
 			IDisposable disposable = null;
 			// ObserveOn runs every callback on the dispatcher, so onSuccess and onError may set
