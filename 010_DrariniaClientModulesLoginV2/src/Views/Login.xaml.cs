@@ -201,7 +201,7 @@ namespace Drarinia.Client.Modules.LoginV2.Views
                 Window.GetWindow(this).Hide();
             });
 
-            MessageReceiver.MessageReceive(this.ViewModel, MessageTag.ShowOrHideSmallNotify.ToString(), eh);
+            MessageReceiver.MessageReceive(this.ViewModel, MessageTag.ShowOrHideSmallNotify.ToString(), ShowOrHideSmallNotify);
             Window.GetWindow(this).Closing += Login_Closing;
 
             Lib.Log.Log.Info("Has Server End!");
@@ -219,7 +219,7 @@ namespace Drarinia.Client.Modules.LoginV2.Views
         /// Shows the small notice a NotifyData carries while its IsShow is set; anything else, such
         /// as false, hides it.
         /// </summary>
-        private void eh(dynamic arg)
+        private void ShowOrHideSmallNotify(dynamic arg)
         {
             var data = arg as NotifyData;
             smallNotify.DataContext = data?.Info;

@@ -335,15 +335,15 @@ namespace Drarinia.Client.Controls.AnimationHelper
             toPoint = new Point(-toPoint.X, toPoint.Y);
 
 
-            (double K, double b) line = gl(fromPoint, toPoint);//获取两点之间的直线方程
+            (double K, double b) line = GetLineEquation(fromPoint, toPoint);//获取两点之间的直线方程
             string str = string.Format("y={0}x+{1}", line.K, line.b);
 
 
-            (double K, double b) L1 = gl(toPoint, fromPoint);//获取两点之间的直线方程
+            (double K, double b) L1 = GetLineEquation(toPoint, fromPoint);//获取两点之间的直线方程
             string L1str = string.Format("y={0}x+{1}", L1.K, L1.b);//L1的垂直直线方程
 
-            // line.K of 0 gives an infinite perpendicular slope, and equal X values make gl divide
-            // by zero.
+            // line.K of 0 gives an infinite perpendicular slope, and equal X values make
+            // GetLineEquation divide by zero.
             double K1 = (-1) / line.K;//垂直直线的斜率
             double b1 = fromPoint.Y - K1 * fromPoint.X;//垂直直线的偏移量
             string line_str2 = string.Format("y={0}x+{1}", K1, b1);
@@ -353,8 +353,8 @@ namespace Drarinia.Client.Controls.AnimationHelper
             string line_str3 = string.Format("y={0}x+{1}", K0, b0);
 
 
-            (Point p1, Point p2) p1 = gm(K1, b1, (sourceElement.ActualWidth / 2), fromPoint);//平行直线带入与圆进行求交，生成两个交点
-            (Point p1, Point p2) p3 = gm(K0, b0, (targetElement.ActualWidth / 2), toPoint);//平行直线带入与圆求交
+            (Point p1, Point p2) p1 = GetPointsOnLineAtDistance(K1, b1, (sourceElement.ActualWidth / 2), fromPoint);//平行直线带入与圆进行求交，生成两个交点
+            (Point p1, Point p2) p3 = GetPointsOnLineAtDistance(K0, b0, (targetElement.ActualWidth / 2), toPoint);//平行直线带入与圆求交
 
 
             // Midpoint of the two intersection points becomes the new centre to move between.
@@ -368,7 +368,7 @@ namespace Drarinia.Client.Controls.AnimationHelper
                 Y = fromPoint.Y - (sourceElement.ActualHeight / 2)
             };
 
-            PathGeometry pathGeometry = gn(_fromPoint, new Point()
+            PathGeometry pathGeometry = CreateLineGeometry(_fromPoint, new Point()
             {
                 X = toPoint.X - (sourceElement.ActualWidth / 2),
                 Y = toPoint.Y - (sourceElement.ActualHeight / 2)
@@ -541,7 +541,7 @@ namespace Drarinia.Client.Controls.AnimationHelper
         /// Returns slope and intercept of y = Kx + b; vertical lines, where X values match, give an
         /// infinite or NaN slope.
         /// </summary>
-        internal static (double K, double b) gl(Point point1, Point point2)//求直线方程的方法，返回两个值一个斜率一个偏移量
+        internal static (double K, double b) GetLineEquation(Point point1, Point point2)//求直线方程的方法，返回两个值一个斜率一个偏移量
         {
             double a = 0;
             double c = 0;
@@ -555,7 +555,7 @@ namespace Drarinia.Client.Controls.AnimationHelper
         /// Two points on the line at distance from knowpoint; X is negated to undo the earlier axis
         /// flip. K of 0 makes the Y term divide by infinity.
         /// </summary>
-        internal static (Point, Point) gm(double K, double b, double distance, Point knowpoint)//已知与knowpoint相距为distance的点求解，根据平行线上的点与直线点的距离公式求解
+        internal static (Point, Point) GetPointsOnLineAtDistance(double K, double b, double distance, Point knowpoint)//已知与knowpoint相距为distance的点求解，根据平行线上的点与直线点的距离公式求解
         {
             Point one = new Point();
             Point two = new Point();
@@ -571,7 +571,7 @@ namespace Drarinia.Client.Controls.AnimationHelper
         /// <param name="startPt">起始点</param>
         /// <param name="endPt">结束点</param>
         /// <returns>直线的PathGeometry</returns>
-        internal static PathGeometry gn(Point startPt, Point endPt, Brush brush)
+        internal static PathGeometry CreateLineGeometry(Point startPt, Point endPt, Brush brush)
         {
             PathFigure PathFigure = new PathFigure { StartPoint = startPt };
             PathFigure.Segments.Add(new LineSegment(endPt, true));

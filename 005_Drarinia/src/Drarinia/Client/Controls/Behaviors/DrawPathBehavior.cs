@@ -296,20 +296,20 @@ namespace Drarinia.Client.Controls.Behaviors
                         PolyLineSegment polyLineSegment = segment as PolyLineSegment;
                         foreach (var point in polyLineSegment.Points)
                         {
-                            proximateLength += gc(start, point);
+                            proximateLength += GetDistance(start, point);
                             start = point;
                         }
                     }
                     else if (segment is LineSegment)
                     {
                         var liteSegment = segment as LineSegment;
-                        proximateLength += gc(start, liteSegment.Point);
+                        proximateLength += GetDistance(start, liteSegment.Point);
                         start = liteSegment.Point;
                     }
                 }
                 if (figure.IsClosed)
                 {
-                    proximateLength += gc(start, figure.StartPoint);
+                    proximateLength += GetDistance(start, figure.StartPoint);
                 }
             }
             return proximateLength;
@@ -321,7 +321,7 @@ namespace Drarinia.Client.Controls.Behaviors
         /// <param name="p1"></param>
         /// <param name="p2"></param>
         /// <returns></returns>
-        internal static double gc(Point p1, Point p2)
+        internal static double GetDistance(Point p1, Point p2)
         {
             // Euclidean distance. For example, from (0,0) to (3,4) the result is 5.
             return Math.Sqrt(Math.Pow(p1.X - p2.X, 2) + Math.Pow(p1.Y - p2.Y, 2));
