@@ -174,7 +174,7 @@ namespace TortaTec.ViewModel
                 // files.
                 this.ret = new List<BrowserModel>();
 
-                AsyncExtessions.ExecuteRequest(this, AsyncgETLIST(), (List<BrowserModel> T) =>
+                AsyncExtessions.ExecuteRequest(this, AsyncGetList(), (List<BrowserModel> T) =>
                 {
                     // T is null when the search was cancelled.
                     this.ResultOfficeFiles = T;
@@ -195,19 +195,19 @@ namespace TortaTec.ViewModel
         }
 
         /// <summary>
-        /// Observable.ToAsync runs gETLIST on a scheduler thread and yields its single result,
+        /// Observable.ToAsync runs GetList on a scheduler thread and yields its single result,
         /// keeping the folder walk off the UI thread.
         /// </summary>
-        public IObservable<List<BrowserModel>> AsyncgETLIST()
+        public IObservable<List<BrowserModel>> AsyncGetList()
         {
-            return Observable.ToAsync(() => gETLIST())();
+            return Observable.ToAsync(() => GetList())();
         }
 
         /// <summary>
         /// Reads Model.Files and each IsSelected from that background thread; the window's click
         /// and drag handling sets those flags. Cancel is checked after each selected entry.
         /// </summary>
-        private List<BrowserModel> gETLIST()
+        private List<BrowserModel> GetList()
         {
             List<BrowserModel> selectFiles = this.Model.Files.ToList().FindAll(T => T.IsSelected).ToList();
 
@@ -247,7 +247,7 @@ namespace TortaTec.ViewModel
             }
             else
             {
-                // The null return is ignored, because gETLIST checks IsCancel itself after this
+                // The null return is ignored, because GetList checks IsCancel itself after this
                 // call.
                 if (this.IsCancel)
                 {

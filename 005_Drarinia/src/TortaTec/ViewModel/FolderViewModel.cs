@@ -129,7 +129,7 @@ namespace TortaTec.ViewModel
             }
         }
         /// <summary>
-        /// ret collects the current search and becomes null on cancel, so gETLIST returns null
+        /// ret collects the current search and becomes null on cancel, so GetList returns null
         /// after a cancel.
         /// </summary>
         public List<BrowserModel> ResultOfficeFiles = new List<BrowserModel>();
@@ -171,19 +171,19 @@ namespace TortaTec.ViewModel
         }
 
         /// <summary>
-        /// Observable.ToAsync runs gETLIST on a scheduler thread and emits its one result, keeping
+        /// Observable.ToAsync runs GetList on a scheduler thread and emits its one result, keeping
         /// the recursive walk off the UI thread.
         /// </summary>
-        public IObservable<List<BrowserModel>> AsyncgETLIST()
+        public IObservable<List<BrowserModel>> AsyncGetList()
         {
-            return Observable.ToAsync(() => gETLIST())();
+            return Observable.ToAsync(() => GetList())();
         }
 
         /// <summary>
         /// Requires Model to be set, and reads each IsSelected from that background thread. Cancel
         /// is checked after each selected entry, and the loop breaks with ret null.
         /// </summary>
-        private List<BrowserModel> gETLIST()
+        private List<BrowserModel> GetList()
         {
             List<BrowserModel> selectFiles = this.Model.Files.ToList().FindAll(T => T.IsSelected).ToList();
 
