@@ -51,10 +51,10 @@ namespace Drarinia.Client.Common.Base
 
 			// The LocalDB folder is created up front so the engine has a folder to create the
 			// store file in.
-			var TempDate = new DirectoryInfo(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), $@"{DomainPathUnique}\LocalDB"));
-			if (!Directory.Exists(TempDate.FullName))
+			var DBFolder = new DirectoryInfo(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), $@"{DomainPathUnique}\LocalDB"));
+			if (!Directory.Exists(DBFolder.FullName))
 			{
-				Directory.CreateDirectory(TempDate.FullName);
+				Directory.CreateDirectory(DBFolder.FullName);
 			}
 		}
 
@@ -145,10 +145,10 @@ namespace Drarinia.Client.Common.Base
 			{
 				VersionString = $"{DBName}.pinfo";
 				var DataBaseBak = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), $@"{DomainPathUnique}\LocalPinfo\{VersionString}");
-				var TempDate = new DirectoryInfo(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), $@"{DomainPathUnique}\LocalPinfo"));
-				if (!Directory.Exists(TempDate.FullName))
+				var PinfoFolder = new DirectoryInfo(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), $@"{DomainPathUnique}\LocalPinfo"));
+				if (!Directory.Exists(PinfoFolder.FullName))
 				{
-					Directory.CreateDirectory(TempDate.FullName);
+					Directory.CreateDirectory(PinfoFolder.FullName);
 				}
 				return DataBaseBak;
 			}
@@ -167,10 +167,10 @@ namespace Drarinia.Client.Common.Base
 		/// </summary>
 		public static (string FullName, string FileName)[] GetProcessDBNames(string DomainPathUnique)
 		{
-			var TempDate = new DirectoryInfo(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), $@"{DomainPathUnique}\LocalPinfo"));
-			if (Directory.Exists(TempDate.FullName))
+			var PinfoFolder = new DirectoryInfo(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), $@"{DomainPathUnique}\LocalPinfo"));
+			if (Directory.Exists(PinfoFolder.FullName))
 			{
-				DirectoryInfo TheFolder = new DirectoryInfo(TempDate.FullName);
+				DirectoryInfo TheFolder = new DirectoryInfo(PinfoFolder.FullName);
 				//遍历文件
 				var TempResult = TheFolder.GetFiles().Where(F => F.Extension == ".pinfo").Select(T => (T.FullName, Path.GetFileNameWithoutExtension(T.Name))).ToList();
 				return TempResult.ToArray();
@@ -602,12 +602,12 @@ namespace Drarinia.Client.Common.Base
 					// The range starts at the key of the first matching row. Rows are then taken
 					// by key order, not filtered one by one, so non-matching rows inside the range
 					// are returned as well.
-					var Dongle = table.ToList()
+					var FirstKey = table.ToList()
 						.FirstOrDefault(T => predicate == null || predicate(T.Key, T.Value))
 						.Key;
 
 					var TheResult = table
-						.Forward(Dongle, true, table.ToList()
+						.Forward(FirstKey, true, table.ToList()
 						.LastOrDefault(T => predicate == null || predicate(T.Key, T.Value)).Key, true);
 
 					foreach (var item in TheResult.ToList())
