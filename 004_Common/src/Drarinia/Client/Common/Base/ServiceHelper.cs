@@ -151,7 +151,7 @@ namespace Drarinia.Client.Common.Base
             {
                 // The reply is decoded before parsing. The envelope keys are case-sensitive:
                 // "ServiceCode", "ErrorResult", "content" and "pageInfo".
-                obj = JsonConvert.DeserializeObject<Dictionary<string, object>>(CharacterCAndUCode.Decoding((string)strResult));
+                obj = JsonConvert.DeserializeObject<Dictionary<string, object>>(CharacterCAndUCode.Decoding(strResult));
             }
             catch (Exception ex)
             {
@@ -225,7 +225,7 @@ namespace Drarinia.Client.Common.Base
                 {
                     NullValueHandling = NullValueHandling.Ignore,
                 };
-                ReturnMsgObj retTmp = JsonConvert.DeserializeObject<ReturnMsgObj>(CharacterCAndUCode.Decoding((string)retStr), settings);
+                ReturnMsgObj retTmp = JsonConvert.DeserializeObject<ReturnMsgObj>(CharacterCAndUCode.Decoding(retStr), settings);
                 if (retTmp.ServiceCode == "0")
                 {
                     return true;
@@ -265,10 +265,10 @@ namespace Drarinia.Client.Common.Base
                     // A null reply counts as a failure before any parsing.
                     throw new ExceptionEx();
                 }
-                ReturnMsgObj retTmp = JsonConvert.DeserializeObject<ReturnMsgObj>(CharacterCAndUCode.Decoding((string)retStr));
+                ReturnMsgObj retTmp = JsonConvert.DeserializeObject<ReturnMsgObj>(CharacterCAndUCode.Decoding(retStr));
                 if (retTmp.ServiceCode == "0")
                 {
-                    ReturnJsonMsgObjNonList<T> retDataTmp = JsonConvert.DeserializeObject<ReturnJsonMsgObjNonList<T>>((string)retStr);
+                    ReturnJsonMsgObjNonList<T> retDataTmp = JsonConvert.DeserializeObject<ReturnJsonMsgObjNonList<T>>(retStr);
                     return retDataTmp.Result;
                 }
                 else
@@ -303,14 +303,14 @@ namespace Drarinia.Client.Common.Base
             {
                 string data = GetjsonItem(parObj, isClearPramater);
                 string retStr = HttpHelp.SendPost(strPath, data);
-                ReturnMsgObj retTmp = JsonConvert.DeserializeObject<ReturnMsgObj>(CharacterCAndUCode.Decoding((string)retStr));
+                ReturnMsgObj retTmp = JsonConvert.DeserializeObject<ReturnMsgObj>(CharacterCAndUCode.Decoding(retStr));
                 if (retTmp.ServiceCode == "0")
                 {
                     if (!string.IsNullOrEmpty(retStr))
                     {
                         // The typed payload is read from the raw reply. Only the envelope check
                         // above uses the decoded text.
-                        ReturnJsonMsgObjNonList<T> retDataTmp = JsonConvert.DeserializeObject<ReturnJsonMsgObjNonList<T>>((string)retStr);
+                        ReturnJsonMsgObjNonList<T> retDataTmp = JsonConvert.DeserializeObject<ReturnJsonMsgObjNonList<T>>(retStr);
                         retObj = retDataTmp.Result;
                         return true;
                     }
@@ -344,7 +344,7 @@ namespace Drarinia.Client.Common.Base
             {
                 string data = GetjsonItem(parObj, isClearPramater);
                 string retStr = HttpHelp.SendPost(strPath, data);
-                ReturnMsgObj retTmp = JsonConvert.DeserializeObject<ReturnMsgObj>(CharacterCAndUCode.Decoding((string)retStr));
+                ReturnMsgObj retTmp = JsonConvert.DeserializeObject<ReturnMsgObj>(CharacterCAndUCode.Decoding(retStr));
                 if (retTmp.ServiceCode == "0")
                 {
                     if (!string.IsNullOrEmpty(retStr))
@@ -392,7 +392,7 @@ namespace Drarinia.Client.Common.Base
 
                 string retStr = HttpHelp.SendPut(strPath, data);
 
-                ReturnMsgObj retTmp = JsonConvert.DeserializeObject<ReturnMsgObj>(CharacterCAndUCode.Decoding((string)retStr));
+                ReturnMsgObj retTmp = JsonConvert.DeserializeObject<ReturnMsgObj>(CharacterCAndUCode.Decoding(retStr));
                 if (retTmp.ServiceCode == "0")
                 {
                     return true;
@@ -422,10 +422,10 @@ namespace Drarinia.Client.Common.Base
 
                 string retStr = HttpHelp.SendPut(strPath, data);
 
-                ReturnMsgObj retTmp = JsonConvert.DeserializeObject<ReturnMsgObj>(CharacterCAndUCode.Decoding((string)retStr));
+                ReturnMsgObj retTmp = JsonConvert.DeserializeObject<ReturnMsgObj>(CharacterCAndUCode.Decoding(retStr));
                 if (retTmp.ServiceCode == "0")
                 {
-                    ReturnJsonMsgObjNonList<T> retDataTmp = JsonConvert.DeserializeObject<ReturnJsonMsgObjNonList<T>>((string)retStr);
+                    ReturnJsonMsgObjNonList<T> retDataTmp = JsonConvert.DeserializeObject<ReturnJsonMsgObjNonList<T>>(retStr);
                     retObj = retDataTmp.Result;
                     return true;
                 }
@@ -460,8 +460,8 @@ namespace Drarinia.Client.Common.Base
 
                 string retStr = HttpHelp.SendDelete(strPath, data);
 
-                ReturnMsgObj retTmp = JsonConvert.DeserializeObject<ReturnMsgObj>(CharacterCAndUCode.Decoding((string)retStr));
-                ReturnJsonMsgObjNonList<string> retDataTmp = JsonConvert.DeserializeObject<ReturnJsonMsgObjNonList<string>>((string)retStr);
+                ReturnMsgObj retTmp = JsonConvert.DeserializeObject<ReturnMsgObj>(CharacterCAndUCode.Decoding(retStr));
+                ReturnJsonMsgObjNonList<string> retDataTmp = JsonConvert.DeserializeObject<ReturnJsonMsgObjNonList<string>>(retStr);
                 if (retTmp.ServiceCode == "0")
                 {
                     return true;
@@ -504,7 +504,7 @@ namespace Drarinia.Client.Common.Base
                 // here and goes to the catch.
                 string retStr = HttpHelp.SendGet(strPath, data, false).Replace("ShareList", "Content");
                 TimeSpan ts = DateTime.Now - bt1;
-                ReturnMsgObj retTmp = JsonConvert.DeserializeObject<ReturnMsgObj>(CharacterCAndUCode.Decoding((string)retStr));
+                ReturnMsgObj retTmp = JsonConvert.DeserializeObject<ReturnMsgObj>(CharacterCAndUCode.Decoding(retStr));
                 if (retTmp.ServiceCode == "0")
                 {
                     if (!string.IsNullOrEmpty(retStr))
@@ -551,7 +551,7 @@ namespace Drarinia.Client.Common.Base
                 string data = GetjsonItem(parObj, isClearPramater);
 
                 string retStr = HttpHelp.SendGet(strPath, data, false);
-                ReturnMsgObj retTmp = JsonConvert.DeserializeObject<ReturnMsgObj>(CharacterCAndUCode.Decoding((string)retStr));
+                ReturnMsgObj retTmp = JsonConvert.DeserializeObject<ReturnMsgObj>(CharacterCAndUCode.Decoding(retStr));
                 if (retTmp.ServiceCode == "0")
                 {
                     if (!string.IsNullOrEmpty(retStr))
@@ -594,10 +594,10 @@ namespace Drarinia.Client.Common.Base
             {
                 string data = GetjsonItem(parObj, isClearPramater);
                 string retStr = HttpHelp.SendGet(strPath, data, false);
-                ReturnMsgObj retTmp = JsonConvert.DeserializeObject<ReturnMsgObj>(CharacterCAndUCode.Decoding((string)retStr));
+                ReturnMsgObj retTmp = JsonConvert.DeserializeObject<ReturnMsgObj>(CharacterCAndUCode.Decoding(retStr));
                 if (retTmp.ServiceCode == "0")
                 {
-                    retDataTmp = JsonConvert.DeserializeObject<ReturnJsonPageMsgObj<T>>((string)retStr);
+                    retDataTmp = JsonConvert.DeserializeObject<ReturnJsonPageMsgObj<T>>(retStr);
                     if (retDataTmp.Result == null)
                     {
                         retDataTmp.Result = new List<T>();
@@ -661,10 +661,10 @@ namespace Drarinia.Client.Common.Base
 
                 string retStr = HttpHelp.SendPost(strPath, data);
 
-                ReturnMsgObj retTmp = JsonConvert.DeserializeObject<ReturnMsgObj>(CharacterCAndUCode.Decoding((string)retStr));
+                ReturnMsgObj retTmp = JsonConvert.DeserializeObject<ReturnMsgObj>(CharacterCAndUCode.Decoding(retStr));
                 if (retTmp.ServiceCode == "0")
                 {
-                    retDataTmp = JsonConvert.DeserializeObject<ReturnJsonMsgObj<T>>((string)retStr);
+                    retDataTmp = JsonConvert.DeserializeObject<ReturnJsonMsgObj<T>>(retStr);
                     if (retDataTmp.Content == null)
                     {
                         retDataTmp.Content = new List<T>();
@@ -700,10 +700,10 @@ namespace Drarinia.Client.Common.Base
 
                 string retStr = HttpHelp.SendPost(strPath, data);
 
-                ReturnMsgObj retTmp = JsonConvert.DeserializeObject<ReturnMsgObj>(CharacterCAndUCode.Decoding((string)retStr));
+                ReturnMsgObj retTmp = JsonConvert.DeserializeObject<ReturnMsgObj>(CharacterCAndUCode.Decoding(retStr));
                 if (retTmp.ServiceCode == "0")
                 {
-                    var retDataTmp = JsonConvert.DeserializeObject<ReturnJsonPageMsgObj<T>>((string)retStr);
+                    var retDataTmp = JsonConvert.DeserializeObject<ReturnJsonPageMsgObj<T>>(retStr);
                     if (retDataTmp.Result == null)
                     {
                         retDataTmp.Result = new List<T>();
@@ -740,10 +740,10 @@ namespace Drarinia.Client.Common.Base
             {
                 string data = GetjsonItem(parObj, isClearPramater);
                 string retStr = HttpHelp.SendGet(strPath, data, false);
-                ReturnMsgObj retTmp = JsonConvert.DeserializeObject<ReturnMsgObj>(CharacterCAndUCode.Decoding((string)retStr));
+                ReturnMsgObj retTmp = JsonConvert.DeserializeObject<ReturnMsgObj>(CharacterCAndUCode.Decoding(retStr));
                 if (retTmp.ServiceCode == "0")
                 {
-                    ReturnJsonMsgObjNonList<T> retDataTmp = JsonConvert.DeserializeObject<ReturnJsonMsgObjNonList<T>>((string)retStr);
+                    ReturnJsonMsgObjNonList<T> retDataTmp = JsonConvert.DeserializeObject<ReturnJsonMsgObjNonList<T>>(retStr);
                     return retDataTmp.Result;
                 }
                 else
@@ -800,10 +800,10 @@ namespace Drarinia.Client.Common.Base
             {
                 string data = GetjsonItem(parObj, isClearPramater);
                 string retStr = HttpHelp.SendGet(strPath, data, false);
-                ReturnMsgObj retTmp = JsonConvert.DeserializeObject<ReturnMsgObj>(CharacterCAndUCode.Decoding((string)retStr));
+                ReturnMsgObj retTmp = JsonConvert.DeserializeObject<ReturnMsgObj>(CharacterCAndUCode.Decoding(retStr));
                 if (retTmp.ServiceCode == "0")
                 {
-                    ReturnJsonMsgObjNonList<T> retDataTmp = JsonConvert.DeserializeObject<ReturnJsonMsgObjNonList<T>>((string)retStr);
+                    ReturnJsonMsgObjNonList<T> retDataTmp = JsonConvert.DeserializeObject<ReturnJsonMsgObjNonList<T>>(retStr);
                     return retDataTmp.Result;
                 }
                 else
@@ -832,10 +832,10 @@ namespace Drarinia.Client.Common.Base
             {
                 string data = GetjsonItem(parObj, isClearPramater);
                 string retStr = HttpHelp.SendGet(strPath, data, false);
-                ReturnMsgObj retTmp = JsonConvert.DeserializeObject<ReturnMsgObj>(CharacterCAndUCode.Decoding((string)retStr));
+                ReturnMsgObj retTmp = JsonConvert.DeserializeObject<ReturnMsgObj>(CharacterCAndUCode.Decoding(retStr));
                 if (retTmp.ServiceCode == "0")
                 {
-                    ReturnJsonMsgObjNonList<object> retDataTmp = JsonConvert.DeserializeObject<ReturnJsonMsgObjNonList<object>>((string)retStr);
+                    ReturnJsonMsgObjNonList<object> retDataTmp = JsonConvert.DeserializeObject<ReturnJsonMsgObjNonList<object>>(retStr);
                     return retDataTmp.Result;
                 }
                 else
@@ -887,11 +887,11 @@ namespace Drarinia.Client.Common.Base
             {
                 string data = GetjsonItem(parObj, isClearPramater);
                 string retStr = HttpHelp.SendGet(strPath, data, false);
-                ReturnMsgObj retTmp = JsonConvert.DeserializeObject<ReturnMsgObj>(CharacterCAndUCode.Decoding((string)retStr));
+                ReturnMsgObj retTmp = JsonConvert.DeserializeObject<ReturnMsgObj>(CharacterCAndUCode.Decoding(retStr));
                 errorMessage = retStr;
                 if (retTmp.ServiceCode == "0")
                 {
-                    ReturnJsonMsgObjNonList<T> retDataTmp = JsonConvert.DeserializeObject<ReturnJsonMsgObjNonList<T>>((string)retStr);
+                    ReturnJsonMsgObjNonList<T> retDataTmp = JsonConvert.DeserializeObject<ReturnJsonMsgObjNonList<T>>(retStr);
                     errorMessage = string.Empty;
                     return retDataTmp.Result;
                 }
@@ -999,10 +999,10 @@ namespace Drarinia.Client.Common.Base
             {
                 string data = GetjsonItem(parObj, isClearPramater);
                 string retStr = HttpHelp.SendGet(strPath, data, true);
-                ReturnMsgObj retTmp = JsonConvert.DeserializeObject<ReturnMsgObj>(CharacterCAndUCode.Decoding((string)retStr));
+                ReturnMsgObj retTmp = JsonConvert.DeserializeObject<ReturnMsgObj>(CharacterCAndUCode.Decoding(retStr));
                 if (retTmp.ServiceCode == "0")
                 {
-                    ReturnJsonMsgObjNonList<T> retDataTmp = JsonConvert.DeserializeObject<ReturnJsonMsgObjNonList<T>>((string)retStr);
+                    ReturnJsonMsgObjNonList<T> retDataTmp = JsonConvert.DeserializeObject<ReturnJsonMsgObjNonList<T>>(retStr);
                     return retDataTmp.Result;
                 }
                 else
