@@ -376,7 +376,7 @@ namespace Drarinia.Client.Wpf.Shell
                 Action<int> processAction = new Action<int>((percent) =>
                 {
                     // The int percent is passed on as a double for the progress value.
-                    dataContext.DownLoadPercent = double.Parse(percent.ToString());
+                    dataContext.DownLoadPercent = percent;
                 });
 
                 downPath = await Lib.Update.Client.ClientManager.DownloadAsync(processAction);
@@ -531,7 +531,7 @@ namespace Drarinia.Client.Wpf.Shell
             // with the connection result.
             ClientServerAction = (obj) =>
             {
-                if (!bool.Parse(obj.ToString()))
+                if (!obj)
                 {
                     Application.Current.Dispatcher.Invoke(() =>
                     {

@@ -27,7 +27,7 @@ namespace TortaTec.View
             if (arg.NewValue != null)
             {
                 SelectFileView view = sender as SelectFileView;
-                if (bool.Parse(arg.NewValue.ToString()) == true)
+                if ((bool)arg.NewValue)
                 {
                     view.Results =new ObservableCollection<BrowserModel>(view.TmpOfficeResults);
                 }

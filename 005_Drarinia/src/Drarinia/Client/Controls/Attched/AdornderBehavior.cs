@@ -65,7 +65,7 @@ namespace Drarinia.Client.Controls.Attched
                // value. This callback sets visibility whether or not FromStatic is true.
                if (me.AssociatedObject == null)
                    return;
-               if (((bool)bool.Parse(e.NewValue.ToString()))== true)
+               if ((bool)e.NewValue)
                {
                    AdornerAttched.SetIsShowAdorner(me.AssociatedObject, true);
                }
@@ -90,12 +90,12 @@ namespace Drarinia.Client.Controls.Attched
                    {
                        // Both the element and the content of an existing NotifyAdorner receive the
                        // angle, so an overlay that is already shown rotates too.
-                       AdornerAttched.SetAngle(me.AssociatedObject, double.Parse(e.NewValue.ToString()));
+                       AdornerAttched.SetAngle(me.AssociatedObject, (double)e.NewValue);
                        if (AdornerAttched.GetAdorner(me.AssociatedObject) != null)
                        {
                            if (AdornerAttched.GetAdorner(me.AssociatedObject) is NotifyAdorner)
                            {
-                               AdornerAttched.SetAngle((AdornerAttched.GetAdorner(me.AssociatedObject) as NotifyAdorner).Content, double.Parse(e.NewValue.ToString()));
+                               AdornerAttched.SetAngle((AdornerAttched.GetAdorner(me.AssociatedObject) as NotifyAdorner).Content, (double)e.NewValue);
                            }
                        }
                    }

@@ -69,7 +69,7 @@ namespace Drarinia.Client.Controls.Behaviors
             var behavior = sender as DrawPathBehavior;
              // The new value is parsed from its string form. Start is a bool property, so this is
              // true only for True.
-             if (bool.Parse(e.NewValue.ToString()))
+             if ((bool)e.NewValue)
             {
                 behavior.Show();
             }

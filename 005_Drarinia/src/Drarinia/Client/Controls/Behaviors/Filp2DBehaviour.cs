@@ -45,7 +45,7 @@ namespace Drarinia.Client.Controls.Behaviors
             DependencyProperty.Register("ToFilp", typeof(bool), typeof(Filp2DBehaviour), new PropertyMetadata(false,
                 new PropertyChangedCallback((DependencyObject sen, DependencyPropertyChangedEventArgs arg) =>
                 {
-                    bool b = bool.Parse(arg.NewValue.ToString());
+                    bool b = (bool)arg.NewValue;
 
                     if (b)
                     {

@@ -113,7 +113,7 @@ namespace Drarinia.Client.Controls.Behaviors
                 {
                     // Going back to connected (false) resends every dialog's loaded message, so
                     // open dialogs reload after a reconnect.
-                    if (!bool.Parse(e.NewValue.ToString()))
+                    if (!(bool)e.NewValue)
                     {
                         MessageBase.Notify("SettingLoaded", "");
                         MessageBase.Notify("SetLangLoaded", "");
