@@ -452,57 +452,57 @@ namespace Drarinia.Client.Service.LocalService
                 Tag = "doubleLang",
                 ImgUrl = @"pack://application:,,,/Drarinia.Client.Common;component/Images/Old/4.png"
             };
-            var record2 = new MenuInfo()
+            var memory = new MenuInfo()
             {
                 Tag = "memory",
                 ImgUrl = @"pack://application:,,,/Drarinia.Client.Common;component/Images/Old/1.png"
             };
-            var record3 = new MenuInfo()
+            var myFile = new MenuInfo()
             {
                 Tag = "myFile",
                 ImgUrl = @"pack://application:,,,/Drarinia.Client.Common;component/Images/Old/1.png"
             };
-            var record4 = new MenuInfo()
+            var openPreTrans = new MenuInfo()
             {
                 Tag = "openPreTrans",
                 ImgUrl = @"pack://application:,,,/Drarinia.Client.Common;component/Images/Old/1.png"
             };
-            var record5 = new MenuInfo()
+            var openTransed = new MenuInfo()
             {
                 Tag = "openTransed",
                 ImgUrl = @"pack://application:,,,/Drarinia.Client.Common;component/Images/Old/1.png"
             };
-            var record9 = new MenuInfo()
+            var buy = new MenuInfo()
             {
                 Tag = "buy",
                 ImgUrl = @"pack://application:,,,/Drarinia.Client.Common;component/Images/Old/1.png"
             };
-            var record6 = new MenuInfo()
+            var setting = new MenuInfo()
             {
                 Tag = "setting",
                 ImgUrl = @"pack://application:,,,/Drarinia.Client.Common;component/Images/Old/1.png"
             };
-            var record7 = new MenuInfo()
+            var gotoWeb = new MenuInfo()
             {
                 Tag = "gotoweb",
                 ImgUrl = @"pack://application:,,,/Drarinia.Client.Common;component/Images/Old/1.png"
             };
-            var record8 = new MenuInfo()
+            var help = new MenuInfo()
             {
                 Tag = "help",
                 ImgUrl = @"pack://application:,,,/Drarinia.Client.Common;component/Images/Old/1.png"
             };
-            var record0 = new MenuInfo()
+            var version = new MenuInfo()
             {
                 Tag = "version",
                 ImgUrl = @"pack://application:,,,/Drarinia.Client.Common;component/Images/Old/1.png"
             };
-            var record1 = new MenuInfo()
+            var hide = new MenuInfo()
             {
                 Tag = "hide",
                 ImgUrl = @"pack://application:,,,/Drarinia.Client.Common;component/Images/Old/1.png"
             };
-            var record10 = new MenuInfo()
+            var exit = new MenuInfo()
             {
                 Tag = "exit",
                 ImgUrl = @"pack://application:,,,/Drarinia.Client.Common;component/Images/Old/1.png"
@@ -510,21 +510,21 @@ namespace Drarinia.Client.Service.LocalService
 
             var results = new List<MenuInfo>()
             {
-                record3,
+                myFile,
                 sourceLangs,
                 clockTranslate,
                 targetLangs,
-                record2,
+                memory,
                 doubleLangs,
-                record4,
-                record5,
-                record9,
-                record6,
-                record7,
-                record8,
-                record0,
-                record1,
-                record10
+                openPreTrans,
+                openTransed,
+                buy,
+                setting,
+                gotoWeb,
+                help,
+                version,
+                hide,
+                exit
             };
             // CurrentMenus is replaced with the top-level items here. The submenu setters then
             // append their children.

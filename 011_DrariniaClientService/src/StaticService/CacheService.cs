@@ -161,7 +161,7 @@ namespace Drarinia.Client.Service.StaticService
         /// <summary>
         /// 当前领域
         /// </summary>
-        private DomainType _DomainType = 0;
+        private DomainType _DomainType = DomainType.Normal;
         public DomainType DomainType
         {
             get { return _DomainType; }

@@ -113,34 +113,34 @@ namespace Drarinia.Client.Service.WcfService
             var myMenuNotifyCollection = new List<MenuInfoVModel>();
             // Tags end in "1" for the logged-in tray menu and in "0" for the logged-out one, so a
             // single handler can tell the two menus apart.
-            MenuInfoVModel lout1 = new MenuInfoVModel { Tag = "exit1", Header = LanguageManager.Lang.StringMenu_Exit, ImgUrl = "/Drarinia.Client.Common;component/Images/Menu/exit.png" };
-            MenuInfoVModel credit1 = new MenuInfoVModel { Tag = "show1", Header = LanguageManager.Lang.StringMenu_ShowFloatMenu, ImgUrl = "/Drarinia.Client.Common;component/Images/Menu/icon_xs.png" };
+            MenuInfoVModel exit1 = new MenuInfoVModel { Tag = "exit1", Header = LanguageManager.Lang.StringMenu_Exit, ImgUrl = "/Drarinia.Client.Common;component/Images/Menu/exit.png" };
+            MenuInfoVModel show1 = new MenuInfoVModel { Tag = "show1", Header = LanguageManager.Lang.StringMenu_ShowFloatMenu, ImgUrl = "/Drarinia.Client.Common;component/Images/Menu/icon_xs.png" };
             MenuInfoVModel sys1 = new MenuInfoVModel { Tag = "sys1", Header = LanguageManager.Lang.StringMenu_System, ImgUrl = "/Drarinia.Client.Common;component/Images/Menu/icon_sys.png" };
-            MenuInfoVModel changep1 = new MenuInfoVModel { Tag = "changepw1", Header = LanguageManager.Lang.StringMenu_ModifyPassword, ImgUrl = "/Drarinia.Client.Common;component/Images/Menu/changepw.png" };
+            MenuInfoVModel changepw1 = new MenuInfoVModel { Tag = "changepw1", Header = LanguageManager.Lang.StringMenu_ModifyPassword, ImgUrl = "/Drarinia.Client.Common;component/Images/Menu/changepw.png" };
             MenuInfoVModel set1 = new MenuInfoVModel { Tag = "set1", Header = LanguageManager.Lang.StringMenu_Settings, ImgUrl = "/Drarinia.Client.Common;component/Images/Menu/set.png" };
             // When disconnected, the tray menu offers only Exit; the show-float and system entries
             // need a live session.
             if (!isdiconnected)
             {
-                sys1.Items = new System.Collections.ObjectModel.ObservableCollection<MenuInfoVModel> { set1, changep1 };
-                myMenuNotifyCollection.Add(credit1);
+                sys1.Items = new System.Collections.ObjectModel.ObservableCollection<MenuInfoVModel> { set1, changepw1 };
+                myMenuNotifyCollection.Add(show1);
                 myMenuNotifyCollection.Add(sys1);
             }
-            myMenuNotifyCollection.Add(lout1);
+            myMenuNotifyCollection.Add(exit1);
             return myMenuNotifyCollection;
         }
         public List<MenuInfoVModel> GetUnLoginNotifyMenus(bool disconnected = false)
         {
             var myMenuNotifyCollection = new List<MenuInfoVModel>();
-            MenuInfoVModel lout0 = new MenuInfoVModel { Tag = "exit0", Header = LanguageManager.Lang.StringMenu_Exit, ImgUrl = "/Drarinia.Client.Common;component/Images/Menu/exit.png" };
-            MenuInfoVModel credit0 = new MenuInfoVModel { Tag = "show0", Header = LanguageManager.Lang.StringMenu_ShowLogin, ImgUrl = "/Drarinia.Client.Common;component/Images/Menu/icon_xs.png" };
+            MenuInfoVModel exit0 = new MenuInfoVModel { Tag = "exit0", Header = LanguageManager.Lang.StringMenu_Exit, ImgUrl = "/Drarinia.Client.Common;component/Images/Menu/exit.png" };
+            MenuInfoVModel show0 = new MenuInfoVModel { Tag = "show0", Header = LanguageManager.Lang.StringMenu_ShowLogin, ImgUrl = "/Drarinia.Client.Common;component/Images/Menu/icon_xs.png" };
             // Exit asks listeners of "DisposeNotify" to tear down the tray icon and app rather
             // than closing directly here.
-            lout0.ActionCommand = new Common.ViewModel.RelayCommand(obj =>
+            exit0.ActionCommand = new Common.ViewModel.RelayCommand(obj =>
             {
                 MessageBase.Notify("DisposeNotify", "");
             });
-            credit0.ActionCommand = new Common.ViewModel.RelayCommand(obj =>
+            show0.ActionCommand = new Common.ViewModel.RelayCommand(obj =>
             {
                 // The window is restored only when it is minimized, and then maximized rather than
                 // set to Normal; a window that is already showing is left unchanged.
@@ -151,9 +151,9 @@ namespace Drarinia.Client.Service.WcfService
             });
             if (!disconnected)
             {
-                myMenuNotifyCollection.Add(credit0);
+                myMenuNotifyCollection.Add(show0);
             }
-            myMenuNotifyCollection.Add(lout0);
+            myMenuNotifyCollection.Add(exit0);
             return myMenuNotifyCollection;
         }
         /// <summary>

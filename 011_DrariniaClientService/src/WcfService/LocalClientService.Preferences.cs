@@ -249,8 +249,8 @@ namespace Drarinia.Client.Service.WcfService
             {
                 // Keyed by the logged-in user's name. CacheService.Current.User must be set before
                 // this runs.
-                var userInfo = STSHelper.FindRecord<string, EntityModels.Login.PaletteModel>("UserPalettes", (y, k) => y == StaticService.CacheService.Current.User.UserName);
-                return userInfo;
+                var palette = STSHelper.FindRecord<string, EntityModels.Login.PaletteModel>("UserPalettes", (y, k) => y == StaticService.CacheService.Current.User.UserName);
+                return palette;
             });
         }
 
@@ -262,10 +262,10 @@ namespace Drarinia.Client.Service.WcfService
         {
             return Task.Run(() =>
             {
-                var userInfo = STSHelper.FindRecord<string, EntityModels.Login.PaletteModel>("UserPalettes", (y, k) => y == Name);
+                var palette = STSHelper.FindRecord<string, EntityModels.Login.PaletteModel>("UserPalettes", (y, k) => y == Name);
                 // The lookup result, including null, replaces the cached current palette.
-                CacheService.Current.Palette = userInfo;
-                return userInfo;
+                CacheService.Current.Palette = palette;
+                return palette;
             });
         }
 
@@ -297,11 +297,11 @@ namespace Drarinia.Client.Service.WcfService
         {
             return Task.Run(() =>
             {
-                var userInfo = STSHelper.FindRecord<string, UserConfig>("UserConfigs", (y, k) => y == StaticService.CacheService.Current.User.UserName);
-                if (userInfo != null)
+                var config = STSHelper.FindRecord<string, UserConfig>("UserConfigs", (y, k) => y == StaticService.CacheService.Current.User.UserName);
+                if (config != null)
                 {
                     // Guid.Empty means the user has no saved config.
-                    return userInfo.DomainID;
+                    return config.DomainID;
                 }
                 else
                 {
@@ -467,8 +467,8 @@ namespace Drarinia.Client.Service.WcfService
         {
             return Task.Run(() =>
             {
-                var userInfo = STSHelper.FindRecord<string, EntityModels.Login.VersionModel>("VersionInfo", (y, k) => y == userName);
-                return userInfo;
+                var versionInfo = STSHelper.FindRecord<string, EntityModels.Login.VersionModel>("VersionInfo", (y, k) => y == userName);
+                return versionInfo;
             });
         }
         /// <summary>
