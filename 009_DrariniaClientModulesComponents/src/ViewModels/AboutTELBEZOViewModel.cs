@@ -143,7 +143,7 @@ namespace Drarinia.Client.Modules.Components.ViewModels
         {
             // The reply is cast straight to UserWord; if the request helper returns null, the
             // result is null and LoadedAction fails when it reads it.
-            return (UserWord)await AsyncExtessions.ExecuteRequestAsync(this,
+            return await AsyncExtessions.ExecuteRequestAsync(this,
                 ClientManager.Proxy.GetRemainWordsAsync(), null);
         }
         public string AboutAllowContent

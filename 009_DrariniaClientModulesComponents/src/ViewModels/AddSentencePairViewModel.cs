@@ -165,7 +165,7 @@ namespace Drarinia.Client.Modules.Components.ViewModels
             // The memory library's Tag must hold a Guid, and each selected menu Tag must parse as
             // a LanguageType name; otherwise the cast or Enum.Parse throws before any request is
             // sent.
-            await AsyncExtessions.ExecuteRequestAsync((ViewModelBase)this, ClientManager.Proxy.AddOrUpdateMemoryItemAsync
+            await AsyncExtessions.ExecuteRequestAsync(this, ClientManager.Proxy.AddOrUpdateMemoryItemAsync
                     ((Guid)StaticService.CacheService.Current.MemoryLib.Tag,
                     (LanguageType)Enum.Parse(typeof(LanguageType),SourceLangCBModel.Tag.ToString()),
                     (LanguageType)Enum.Parse(typeof(LanguageType), TargetLangCBModel.Tag.ToString()),

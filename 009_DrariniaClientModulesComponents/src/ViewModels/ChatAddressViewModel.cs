@@ -514,7 +514,7 @@ namespace Drarinia.Client.Modules.Components.ViewModels
             OKCommand = new RelayCommand(
                 () =>
                 {
-                    ((IConfirmation)this._notification).Confirmed = true;
+                    this._notification.Confirmed = true;
                     FinishInteraction?.Invoke();
                 },
                 () =>
@@ -528,7 +528,7 @@ namespace Drarinia.Client.Modules.Components.ViewModels
                     // Cancelling clears the callback items, so the caller receives none along with
                     // Confirmed = false.
                     this._notification.CallBackItems = null;
-                    ((IConfirmation)this._notification).Confirmed = false;
+                    this._notification.Confirmed = false;
                     FinishInteraction?.Invoke();
                 });
             OpenMyUrlCommand = new RelayCommand(() =>

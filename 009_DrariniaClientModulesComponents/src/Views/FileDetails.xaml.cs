@@ -703,7 +703,7 @@ namespace Drarinia.Client.Modules.Components.Views
         }
         private void MemoryAndFile_IsVisibleChanged(object sender, DependencyPropertyChangedEventArgs e)
         {
-            if (bool.Parse(e.NewValue.ToString()))
+            if ((bool)e.NewValue)
             {
                 PrismAsyncHelper.DelayAction(() =>
                 {
@@ -719,7 +719,7 @@ namespace Drarinia.Client.Modules.Components.Views
         /// </summary>
         private void MemoryAndFile_IsVisibleChanged2(object sender, DependencyPropertyChangedEventArgs e)
         {
-            if (bool.Parse(e.NewValue.ToString()))
+            if ((bool)e.NewValue)
             {
                 PrismAsyncHelper.DelayAction(() =>
                 {
@@ -786,7 +786,7 @@ namespace Drarinia.Client.Modules.Components.Views
         private void TxtContent_IsVisibleChanged(object sender, DependencyPropertyChangedEventArgs e)
         {
             var rich = sender as RichTextBox;
-            if (!bool.Parse(e.NewValue.ToString()))
+            if (!(bool)e.NewValue)
             {
                 var ranges = VFindWordFromPosition((sender as RichTextBox), CacheService.Current.FindText);
                 ranges.ForEach(range => range.ClearAllProperties());

@@ -51,7 +51,7 @@ namespace Drarinia.Client.Modules.Components.Views
         /// </summary>
         private void MemoryAndFile_IsVisibleChanged(object sender, DependencyPropertyChangedEventArgs e)
         {
-            if (bool.Parse(e.NewValue.ToString()))
+            if ((bool)e.NewValue)
             {
                 // The delay of 0.1 lets the box finish showing before Focus, which would fail on
                 // an element not yet visible.
@@ -70,7 +70,7 @@ namespace Drarinia.Client.Modules.Components.Views
         /// </summary>
         private void MemoryAndFile_IsVisibleChanged2(object sender, DependencyPropertyChangedEventArgs e)
         {
-            if (bool.Parse(e.NewValue.ToString()))
+            if ((bool)e.NewValue)
             {
                 if ((sender as TextBox).DataContext is MFModel)
                     PrismAsyncHelper.DelayAction(() =>

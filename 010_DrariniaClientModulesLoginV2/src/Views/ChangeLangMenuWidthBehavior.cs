@@ -108,7 +108,7 @@ namespace Drarinia.Client.Modules.LoginV2.Views
                     var behavior = sender as ChangeLangMenuWidthBehavior;
                     if (behavior.TargetElement != null)
                     {
-                        behavior.TargetElement.Width = double.Parse(e.NewValue.ToString());
+                        behavior.TargetElement.Width = (double)e.NewValue;
                         // An element whose name contains "right" grows to the right through a
                         // negative right margin; any other grows to the left. With width 270 the
                         // margin is -130.

@@ -29,7 +29,7 @@ namespace Drarinia.Client.Modules.LoginV2.Views
     /// <summary>
     /// Handles a message by calling HandleForeverStoryBoard on this control.
     /// </summary>
-    void eo(MessageEventArg Arg)
+    void RestartForeverStoryboards(MessageEventArg Arg)
     {
       this.HandleForeverStoryBoard();
     }

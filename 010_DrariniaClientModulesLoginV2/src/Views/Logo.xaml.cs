@@ -31,7 +31,7 @@ namespace Drarinia.Client.Modules.LoginV2.Views
           else
           {
             // Converting through string still works if the value arrives boxed differently.
-            if (!bool.Parse(e.NewValue.ToString()))
+            if (!(bool)e.NewValue)
             {
               logo.PGrid.Visibility = Visibility.Visible;
               logo.gpath.Visibility = Visibility.Collapsed;

@@ -38,7 +38,7 @@ namespace Drarinia.Client.Modules.LoginV2.Views
                     var Menu = sender as MainMenu;
                     var vm = Menu.DataContext as MainMenuViewModel;
 
-                    if (bool.Parse(e.NewValue.ToString()))
+                    if ((bool)e.NewValue)
                     {
                         if (Menu.TransitionPresenter != null)
                         {
@@ -48,7 +48,7 @@ namespace Drarinia.Client.Modules.LoginV2.Views
                             RoutedEventHandler transitionEnd = null;
                             transitionEnd = delegate
                             {
-                                vm.IsHasFile = bool.Parse(e.NewValue.ToString());
+                                vm.IsHasFile = (bool)e.NewValue;
                                 Menu.TransitionPresenter.TransitionEnd -= transitionEnd;
                             };
                             Menu.TransitionPresenter.TransitionEnd += transitionEnd;
@@ -56,7 +56,7 @@ namespace Drarinia.Client.Modules.LoginV2.Views
                     }
                     else
                     {
-                        vm.IsHasFile = bool.Parse(e.NewValue.ToString());
+                        vm.IsHasFile = (bool)e.NewValue;
                     }
 
                 }

@@ -79,7 +79,7 @@ namespace Drarinia.Client.Modules.LoginV2.Views
                  {
                      // The value round-trips through its string form, so it depends on the current
                      // culture parsing what ToString produced.
-                     theTp.Height = double.Parse(e.NewValue.ToString());
+                     theTp.Height = (double)e.NewValue;
                  }
              }));
 
@@ -105,7 +105,7 @@ namespace Drarinia.Client.Modules.LoginV2.Views
                 var theTp = (sender as TpBehaviour).TransitionPresenter;
                 if (null != theTp)
                 {
-                    theTp.Width = double.Parse(e.NewValue.ToString());
+                    theTp.Width = (double)e.NewValue;
                 }
             }));
 
