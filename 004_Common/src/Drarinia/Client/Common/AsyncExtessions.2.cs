@@ -38,7 +38,6 @@ namespace Drarinia.Client.Common
             Action<Exception> onError)
         {
             var composite = new CompositeDisposable();
-            var newrequestObservable = requestObservable.StartWith(default(T));
             IDisposable result = null;
             // Observable.DoWhile resubscribes after each completion, so the request is sent again
             // until a non-null value arrives.

@@ -36,7 +36,6 @@ namespace Drarinia.Client.Common
 		public static void ExecuteRequest2<T>(this ViewModelBase viewModel, IObservable<T> requestObservable, Action<T> onSuccess, Action<Exception> onError)
 		{
 			CompositeDisposable composite = new CompositeDisposable();
-			IObservable<T> observable = requestObservable.StartWith(default(T));
 			IDisposable disposable = null;
 			bool answered = false;
 			disposable = Observable.DoWhile(requestObservable.Select(r => { if (r != null) answered = true; return Tuple.Create(true, r); }).StartWith(Tuple.Create(false, default(T))), () => !answered).ObserveOn(Application.Current.Dispatcher).Subscribe(respondData =>
