@@ -61,7 +61,7 @@ namespace Drarinia.Client.Controls.Behaviors
             {
                 if (ownerWindow.WindowState == WindowState.Maximized)
                 {
-                    AssociatedObject.Margin = new Thickness(TaskbarSize.Width, 0, 0, 0);
+                    AssociatedObject.Margin = new Thickness(0, 0, TaskbarSize.Width, 0);
                 }
                 else
                 {
@@ -72,7 +72,7 @@ namespace Drarinia.Client.Controls.Behaviors
             {
                 if (ownerWindow.WindowState == WindowState.Maximized)
                 {
-                    AssociatedObject.Margin = new Thickness(0, 0, TaskbarSize.Width, 0);
+                    AssociatedObject.Margin = new Thickness(TaskbarSize.Width, 0, 0, 0);
                 }
                 else
                 {

@@ -43,43 +43,34 @@ namespace Drarinia.Client.Controls.Behaviors
             {
                 if (ownerWindow.WindowState == WindowState.Maximized)
                 {
-                    AssociatedObject.VerticalAlignment = VerticalAlignment.Top;
-                    // With a top taskbar, the element keeps to the top and loses the taskbar
+                    AssociatedObject.VerticalAlignment = VerticalAlignment.Bottom;
+                    // With a top taskbar, the element keeps to the bottom and loses the taskbar
                     // height. For example, 1080 minus a 40 pixel bar gives 1040.
                     AssociatedObject.Height = (ownerWindow.ActualHeight) - TaskbarSize.Height;
                 }
                 else
                 {
-                    // Leaving maximized resets only the margin. Any Height, Width or alignment set
-                    // while maximized stays as it was.
+                    // Leaving maximized drops the height and alignment set while maximized.
                     AssociatedObject.Margin = new Thickness(0);
+                    AssociatedObject.ClearValue(FrameworkElement.HeightProperty);
+                    AssociatedObject.ClearValue(FrameworkElement.VerticalAlignmentProperty);
                 }
             }
             else if (taskBarLocation == TaskBarLocation.Bottom)
             {
                 if (ownerWindow.WindowState == WindowState.Maximized)
                 {
-                    AssociatedObject.VerticalAlignment = VerticalAlignment.Bottom;
+                    AssociatedObject.VerticalAlignment = VerticalAlignment.Top;
                     AssociatedObject.Height = (ownerWindow.ActualHeight - TaskbarSize.Height);
                 }
                 else
                 {
                     AssociatedObject.Margin = new Thickness(0);
+                    AssociatedObject.ClearValue(FrameworkElement.HeightProperty);
+                    AssociatedObject.ClearValue(FrameworkElement.VerticalAlignmentProperty);
                 }
             }
             else if (taskBarLocation == TaskBarLocation.Right)
-            {
-                if (ownerWindow.WindowState == WindowState.Maximized)
-                {
-                    AssociatedObject.HorizontalAlignment = HorizontalAlignment.Right;
-                    AssociatedObject.Width = (ownerWindow.ActualWidth - TaskbarSize.Width);
-                }
-                else
-                {
-                    AssociatedObject.Margin = new Thickness(0);
-                }
-            }
-            else
             {
                 if (ownerWindow.WindowState == WindowState.Maximized)
                 {
@@ -89,6 +80,22 @@ namespace Drarinia.Client.Controls.Behaviors
                 else
                 {
                     AssociatedObject.Margin = new Thickness(0);
+                    AssociatedObject.ClearValue(FrameworkElement.WidthProperty);
+                    AssociatedObject.ClearValue(FrameworkElement.HorizontalAlignmentProperty);
+                }
+            }
+            else
+            {
+                if (ownerWindow.WindowState == WindowState.Maximized)
+                {
+                    AssociatedObject.HorizontalAlignment = HorizontalAlignment.Right;
+                    AssociatedObject.Width = (ownerWindow.ActualWidth - TaskbarSize.Width);
+                }
+                else
+                {
+                    AssociatedObject.Margin = new Thickness(0);
+                    AssociatedObject.ClearValue(FrameworkElement.WidthProperty);
+                    AssociatedObject.ClearValue(FrameworkElement.HorizontalAlignmentProperty);
                 }
             }
         }
