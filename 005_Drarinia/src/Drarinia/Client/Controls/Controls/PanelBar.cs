@@ -50,6 +50,9 @@ namespace Drarinia.Client.Controls.Controls
 
         protected override Size MeasureOverride(Size constraint)
         {
+            // With no bound to fill (a vertical stack, an auto row or a scroll viewer), the sections
+            // stack as in a StackPanel.
+            if (double.IsInfinity(constraint.Height) || double.IsInfinity(constraint.Width)) return base.MeasureOverride(constraint);
 
         
             foreach (UIElement child in this.Children)
