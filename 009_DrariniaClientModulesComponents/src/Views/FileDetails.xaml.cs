@@ -961,11 +961,11 @@ namespace Drarinia.Client.Modules.Components.Views
 
             // DistinctUntilChanged drops repeated offsets, and Throttle only passes an offset
             // after 100 ms without scrolling, so the line box is not rewritten on every scroll
-            // step.
+            // step. Throttle fires on a timer thread, so ObserveOn comes after it.
             scrollChanged = Observable.FromEventPattern<ScrollChangedEventArgs>(ScrollViewerFile, "ScrollChanged").Select(pattern => ScrollViewerFile.VerticalOffset)
-                .ObserveOn(Application.Current.Dispatcher)
                 .DistinctUntilChanged()
                 .Throttle(TimeSpan.FromMilliseconds(100))
+                .ObserveOn(Application.Current.Dispatcher)
                 .Subscribe(T =>
                 {
                     // Ceiling rounds a partly scrolled row up to the next one. For example, an
