@@ -612,7 +612,7 @@ namespace Drarinia.Client.Modules.Components.ViewModels
                  // custom palette. The callback runs after the switch.
                  MessageBase.NotifyCallBack("SetThemeColor", async () =>
                  {
-                     var UserConfiguration = LocalClientService.GetUserConfiguration((name, config) => name == CacheService.Current.User.UserName).MapVmodelToEntity();
+                     UserConfiguration = LocalClientService.GetUserConfiguration((name, config) => name == CacheService.Current.User.UserName).MapVmodelToEntity();
                      UserConfiguration.ThemeName = CacheService.Current.ThemeName;
                      UserConfiguration.ColorName = customName;
                      var currentColors = LocalClientService.GetCurrentThemeColors(CacheService.Current.User.UserName, CacheService.Current.DomainType);
