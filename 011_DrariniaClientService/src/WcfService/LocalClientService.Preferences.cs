@@ -205,22 +205,17 @@ namespace Drarinia.Client.Service.WcfService
                     }
                     else
                     {
-                        // A new palette list is created and saved only when the user has no themes
-                        // for any domain type. If themes exist for other types but not the current
-                        // one, null is returned.
-                        if (ext.DVersionToThemes.Count == 0)
+                        // A new palette list is created and saved for the current domain type,
+                        // beside the lists of the other types.
+                        var temp = GetNewPaletteList(StaticService.CacheService.Current.DomainType, ext);
+                        var result = this.UpdateAppointUserDomainThemes(userName, ext).Result;
+                        if (result)
                         {
-                            var temp = GetNewPaletteList(StaticService.CacheService.Current.DomainType, ext);
-                            var result = this.UpdateAppointUserDomainThemes(userName, ext).Result;
-                            if (result)
-                            {
-                                return temp;
-                            }
+                            return temp;
                         }
                     }
                 }
-                // Null covers three cases: an unknown user, a failed save, and a missing entry
-                // alongside other domain types.
+                // Null covers two cases: an unknown user and a failed save.
                 return null;
             });
         }
