@@ -385,10 +385,9 @@ namespace Drarinia.Client.Service.LocalService
         {
             var rs = new List<MenuInfo>();
             StaticService.CacheService.Current.Menus = new List<MenuInfoVModel>();
-            // GetFlagInfos returns null when the user has no saved flags. This method therefore
-            // needs the user's flags to have been saved first, and also needs CurrentUser to be
-            // set.
-            var langs = GetFlagInfos(StaticService.CacheService.Current.User.UserName);//取得用户设置的组合语言
+            // GetFlagInfos returns null when the user has no saved flags; the default flags stand
+            // in for them then. CurrentUser must be set.
+            var langs = GetFlagInfos(StaticService.CacheService.Current.User.UserName) ?? GetDefaultFlags();//取得用户设置的组合语言
             // By default the top item shows the source language. istraget switches it to the
             // target language. At least one flag must carry the chosen role.
             var focuslang = langs.FirstOrDefault(T => T.IsSourceLang);

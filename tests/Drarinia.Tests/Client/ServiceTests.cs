@@ -102,6 +102,22 @@ namespace Drarinia.Tests.Client
         }
 
         [Fact]
+        public void FlagMenu_OfAUserWithNoSavedFlagsShowsTheDefaultPair()
+        {
+            CacheService.Current.AllLanguages = new List<LanguageModelVModel> { new LanguageModelVModel { Code = "zs" }, new LanguageModelVModel { Code = "en" } };
+            try
+            {
+                var service = new Drarinia.Client.Service.LocalService.LocalService();
+                Assert.Equal("zs", service.GetFlagMenuInfo()[0].Header);
+                Assert.Equal("en", service.GetFlagMenuInfo(true)[0].Header);
+            }
+            finally
+            {
+                CacheService.Current.AllLanguages = null;
+            }
+        }
+
+        [Fact]
         public void ViewProcess_FirstAndSecondAreTheStatesBeforeAndAfterSignIn()
         {
             Assert.Equal(CurrentViewProcess.WaitingForLogin, CurrentViewProcess.First);
